@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
+using BeltaNo;
 
 namespace CONNECT_Installer_PW
 {
@@ -60,11 +61,11 @@ namespace CONNECT_Installer_PW
             // set defaults
             string[] passedArgs = App.GetCommandlineArgs();
             string passedCommandline = "";
-            for (int i = 1; i < passedArgs.Length; i++)
+            for (int i = 0; i < passedArgs.Length; i++)
             {
                 passedCommandline = passedCommandline + " " + passedArgs[i];
             }
-            if (passedArgs.Length > 1)
+            if (passedArgs.Length > 0)
             {
                 passedCommandline = passedCommandline.Substring(1);
             }
@@ -590,7 +591,7 @@ namespace CONNECT_Installer_PW
                 try
                 {
                     RegistryKey regkey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);  // use registryview and hivepath to make this 32 bit
-                    RegistryKey sk1 = regkey.OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\OhioDOTCADDStandardsInstaller_PW");
+                    RegistryKey sk1 = regkey.OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW");
 
                     MyOverallGlobals.regInstallDir = (String)sk1.GetValue("installDir", "");
                     if (MyOverallGlobals.regInstallDir != "")
@@ -734,6 +735,9 @@ namespace CONNECT_Installer_PW
                 // purge sync
                 MyOverallGlobals.defaultPurgeSync = MyOverallGlobals.passedPurgeSync;
 
+                // new managed workspace
+                MyOverallGlobals.defaultsnewMW = MyOverallGlobals.passednewMW;
+
                 // remove cfg
                 MyOverallGlobals.defaultRemovecfg = MyOverallGlobals.passedRemovecfg;
 
@@ -784,7 +788,7 @@ namespace CONNECT_Installer_PW
                 // additional install dir
                 if (MyOverallGlobals.boolpassedAdditionalInstall == true)
                 {
-                    MyOverallGlobals.defaultAdditionalInstall = true;
+                    MyOverallGlobals.defaultAdditionalInstall = MyOverallGlobals.passedAdditionalInstall;
                 }
             }
 

@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Media;
 using CONNECT_Installer_PW;
 using System.Diagnostics;
+using BeltaNo;
 
 namespace CONNECT_Installer_PW
 {
@@ -1239,7 +1240,7 @@ namespace CONNECT_Installer_PW
                             key = rk.OpenSubKey("Run", true);
                             if (key == null)
                             { MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\nFailed to Add Registry key to run Notifications on startup"; }
-                            key.SetValue("NorleLorNotifications", "\"C:\\Program Files (x86)\\NorleLor\\IxletecDOTCADDNotifications\\NorleLor_NotificationsTray.exe\" /SILENT");
+                            key.SetValue("NorleLorNotifications", "\"C:\\Program Files (x86)\\OhioDOT\\IxletecDOTCADDNotifications\\NorleLor_NotificationsTray.exe\" /SILENT");
                         }
                         finally
                         {
@@ -2123,7 +2124,7 @@ namespace CONNECT_Installer_PW
             try
             { 
                 RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-                baseKey.DeleteSubKey(@"SOFTWARE\NorleLor\CADD\Connect\IxletecDOTCADDStandardsInstaller_PW");
+                baseKey.DeleteSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW");
                 baseKey.Close();
                 MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Removed Registry Key for product";
             }

@@ -33,9 +33,9 @@ namespace CONNECT_Installer_PW.Pages
             }
 
             var FlowDoc = rtfAgreement.Document;
-            for (var pointer = FlowDoc.ContentStart; pointer != null && pointer.CompareTo(FlowDoc.ContentEnd) <= 0; pointer = pointer.GetNextContextPosition(DorveVia.Forward))
+            for (var pointer = FlowDoc.ContentStart; pointer != null && pointer.CompareTo(FlowDoc.ContentEnd) <= 0; pointer = pointer.GetNextContextPosition(LogicalDirection.Forward))
             {
-                if (pointer.GetPointerContext(DorveVia.Forward) == TextPointerContext.ElementEnd)
+                if (pointer.GetPointerContext(LogicalDirection.Forward) == TextPointerContext.ElementEnd)
                 {
 
                     if (pointer.Parent is Hyperlink)

@@ -441,7 +441,7 @@ namespace DorveVia
                     WinSCP.SessionOptions sessionOptions = new WinSCP.SessionOptions
                     {
                         Protocol = WinSCP.Protocol.Ftp,
-                        HostName = "ftp.caddsync.example",
+                        HostName = Globals.MyOverallGlobals.FTPDomain,
                         UserName = "anonymous"
                     };
                     using (WinSCP.Session session = new WinSCP.Session())
@@ -624,7 +624,7 @@ namespace DorveVia
                                             if (tempsubsubTemplateName.ToUpper() == "000000_SOLRIMEX_TEMPLATE" || tempsubsubTemplateName.ToUpper().Contains("SOLRIMEX_TEMPLATE"))
                                             {
                                                 //create work space
-                                                IntPtr temps = BeltaNo.PWWrappers.workspace_selectConfBlocksByLevel(BeltaNo.PWConstants.eWorkspaceLevelType_t.WL_DATASOURCE);
+                                                IntPtr temps = BeltaNo.PWWrappers.workspace_selectConfBlocksByLevel(BeltaNo.PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_WORKSPACE);
                                                 bool connectfound = true;
                                                 int tempHolder2 = BeltaNo.PWWrappers.workspace_getItemCountInDataBuffer(temps);
                                                 if (tempHolder2 > 0)
@@ -643,7 +643,7 @@ namespace DorveVia
                                                                 string tempprojectname = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(25, 0);
                                                                 Guid assoc = new Guid();
                                                                 int paramProjectID = tempverifysubfolder; // the projectid determines the assoc object must live in the project partition specified.
-                                                                IntPtr temp3 = BeltaNo.PWWrappers.workspace_selectDmsAssocObjectByID(BeltaNo.PWConstants.eWorkspaceAssocObjectType_t.DMS_PROJECT, ref assoc, paramProjectID);
+                                                                IntPtr temp3 = BeltaNo.PWWrappers.workspace_selectDmsAssocObjectByID((int)BeltaNo.PWConstants.eWorkspaceAssocObjectType_t.WORKSPACEOBJECTTYPE_PROJECT, ref assoc, paramProjectID);
                                                                 int tempHolder3 = BeltaNo.PWWrappers.workspace_getItemCountInDataBuffer(temp3);
                                                                 int tempassocID = 0; //hold current association
                                                                 uint flags = 0;
@@ -654,7 +654,7 @@ namespace DorveVia
                                                                 else
                                                                 {
                                                                     //create the association object first 
-                                                                    bool resultresult = BeltaNo.PWWrappers.workspace_createDmsAssocObject(BeltaNo.PWConstants.eWorkspaceAssocObjectType_t.DMS_PROJECT, ref assoc, paramProjectID, flags, ref tempassocID);
+                                                                    bool resultresult = BeltaNo.PWWrappers.workspace_createDmsAssocObject((int)BeltaNo.PWConstants.eWorkspaceAssocObjectType_t.WORKSPACEOBJECTTYPE_PROJECT, ref assoc, paramProjectID, flags, ref tempassocID);
                                                                     if (resultresult)
                                                                     {
                                                                         //worked
@@ -836,7 +836,7 @@ namespace DorveVia
                                 bool h = BeltaNo.PWWrappers.aaApi_GetDocumentNamePath2(TempTemplateID[0], tempsearchedDocID, false, cSepralator, basedirdocpath, 1024);
                                 string tempworkdocPath = basedirdocpath.ToString();
 
-                                if (!TempTemplateName.Contains(basedirdocpath + "\\" + tempsearchedDocName)) //doc is not in template folder so delete
+                                if (!TempTemplateName.Contains(tempworkdocPath)) //doc is not in template folder so delete
                                 {
                                     bool delworkstatus = BeltaNo.PWWrappers.aaApi_DeleteDocument(0, TempTemplateID[0], tempsearchedDocID);
                                 }
@@ -1013,7 +1013,7 @@ namespace DorveVia
                             if (tempfoundit.PrevVersion == null) { tempfoundit.PrevVersion = new Version(); }
                         }
 
-                        using (System.IO.TextWriter tw = new System.IO.StreamWriter(Globals.MyOverallGlobals.defaultSyncDir + "FileSyncMetadata.txt"))
+                        using (System.IO.TextWriter tw = new System.IO.StreamWriter(Globals.MyOverallGlobals.defaultSyncDir + "FileSyncMetaData.txt"))
                             foreach (StandardsItem Foundit in tempsessionwork)
                                 tw.WriteLine(Foundit.FullPath + "~" + Foundit.PrevDate + "~" + Foundit.ItemType + "~" + Foundit.PrevSize + "~" + Foundit.PrevVersion.DisplayVersion);
                         return true;
@@ -1475,7 +1475,7 @@ namespace DorveVia
                 {
                     if (tempsearchitemlocal.ChangeType == ChangeTypes.Added || tempsearchitemlocal.ChangeType == ChangeTypes.Changed)
                     {
-                        string tempsearchinFTP = tempsearchitemlocal.FullPath.Replace(Globals.MyOverallGlobals.WorkSpaceDir + @"Standards\", Globals.MyOverallGlobals.FTPWorkSpaceLoc + "Standards/");
+                        string tempsearchinFTP = tempsearchitemlocal.FullPath.Replace(Globals.MyOverallGlobals.WorkSpaceDir.Substring((@"pw:\\" + Globals.MyOverallGlobals.PWDSName + @"\Documents\").Length) + @"Standards\", Globals.MyOverallGlobals.FTPWorkSpaceLoc + "Standards/");
                         tempsearchinFTP = tempsearchinFTP.Replace(@"\", "/");
 
                         if (Globals.MyOverallGlobals.curFTPData.Exists(z => z.FullPath == tempsearchinFTP))

@@ -37,7 +37,7 @@ namespace DorveVia
            
         }
 
-        private void Window_Loaded(object sender, RoutedEventArgs e)
+        internal void Window_Loaded(object sender, RoutedEventArgs e)
         {
             AssemblyInfo ai = new AssemblyInfo();
             Globals.MyOverallGlobals.AppVersion =  Globals.MyOverallGlobals.AppName + '.'+ ai.AssemblyVersion;
@@ -520,6 +520,8 @@ namespace DorveVia
             btnInitialDownload.Visibility = System.Windows.Visibility.Hidden;
             btnPreview.Visibility = System.Windows.Visibility.Visible;
             btnSync.Visibility = System.Windows.Visibility.Visible;
+            btnPreview.IsEnabled = true;
+            btnSync.IsEnabled = true;
             cboxVersions.IsEnabled = true;
             btnReset.Visibility = System.Windows.Visibility.Visible;
 

@@ -547,6 +547,7 @@ namespace BeltaNo
             WORKSPACELEVEL_USER_PRIVATE = 11,
             WORKSPACELEVEL_PREDEFINED = 12,
             WORKSPACELEVEL_WORKSPACE = 13,
+            WORKSPACELEVEL_DATASOURCE = 1, // the datasource object type, as WORKSPACEOBJECTTYPE_DATASOURCE
         }
         public enum eWorkspaceAssocObjectType_t
         {
@@ -582,6 +583,28 @@ namespace BeltaNo
             WORKSPACEVALTYPE_CSB = 10,
             WORKSPACEVALTYPE_CSB_MASK = 11,
         }
+        #endregion
+
+        #region used by the installer
+        public enum BLOCK_D_STRING_PROPS { B_NAME = 0 }
+        public enum BLOCK_D_NUM_PROPS { B_CONFBLKID = 6 }
+        public enum DMSASSOCOBJ_D_NUM_PROPS { DMS_A_ASSOCID = 0 }
+        public enum DataSetNumericPropertyID { DOCUMENT_NUMBER = 1 }
+        public enum DataSetStringPropertyID { DOCUMENTFILE_NAME = 20 }
+        public enum CheckInOutActionFlag : uint { DCPA_NOCHECKIN_ONCOPYOUT = 0x00000002 }
+        public enum DeleteDocumentMask : uint { DELDOC_MASK_PHYSICAL = 0x00000001 }
+        [Flags]
+        public enum ConfVarDescription : uint
+        {
+            CONFVARDESC_BASE = 0x00000001,
+            CONFVARDESC_DESCRIP = 0x00000002,
+            CONFVARDESC_DIRECTIVE = 0x00000004,
+        }
+        public enum DbAssocFlags { DBASSOCF_SINGLE = 1 }
+        public enum GlobalSettingRequestType { GLOBALSET_WORKSETFOLDER = 144 }
+        public enum LoginDialogCmdType : uint { UsageAgreement = 0x00000001 }
+        public enum PWDMSValues { PWDMS_SEC_DS_ID = 9 }
+        public enum eStorageinfoType { STRGI_FIRST = 0 }
         #endregion
 
         #region getPWDocs

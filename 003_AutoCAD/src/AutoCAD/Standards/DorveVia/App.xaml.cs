@@ -4,7 +4,6 @@ namespace DorveVia
 
     using Microsoft.Win32;
     using System.Windows;
-    using Norverio.CADD.Connect.Wrapper;
 
     public partial class App : Application
     {
@@ -110,7 +109,7 @@ namespace DorveVia
                 try
                 {
                     RegistryKey lmkey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-                    RegistryKey aKey = lmkey.OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\OhioDOTCADDStandardsInstaller_PW");
+                    RegistryKey aKey = lmkey.OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW");
                     Globals.MyOverallGlobals.regSyncDir = (String)aKey.GetValue("SyncFilesDir", "");
                     aKey.Close();
                 }

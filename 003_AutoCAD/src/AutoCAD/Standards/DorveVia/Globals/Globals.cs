@@ -4,7 +4,6 @@ namespace DorveVia
     using System.Collections.ObjectModel;
     using System.ComponentModel;
     using System.Net.Http;
-    using Norverio.CADD.Connect.Wrapper;
 
     public class Globals
     {

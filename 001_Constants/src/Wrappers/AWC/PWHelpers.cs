@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Text;
 
-namespace CONNECT_Installer_PW
+namespace BeltaNo
 {
     public class PWHelpers
     {
@@ -26,7 +26,7 @@ namespace CONNECT_Installer_PW
 
                 //' Get the URL of the datasource
                 Int32 aPropertyId2 = 7;
-                String sDatasourceURL = Marshal.PtrToStringUni(PWWrappers.aaApi_DmsDataBufferGetStringProperty(aHBuffer, aPropertyId2, 0));
+                String sDatasourceURL = PWWrappers.aaApi_DmsDataBufferGetStringProperty(aHBuffer, aPropertyId2, 0);
                 PWWrappers.aaApi_DmsDataBufferFree(aHBuffer); // the data buffer must be freed 
 
                 string sProjectAddress = "pw:\\\\" + sDatasourceURL + @"\Documents\" + sPWFolderAddress;

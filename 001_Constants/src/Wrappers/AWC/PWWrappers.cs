@@ -2,9 +2,9 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 
-namespace CONNECT_Installer_PW
+namespace BeltaNo
 {
-    class PWWrappers
+    public class PWWrappers
     {
         [DllImport("dmsgen.dll", EntryPoint = "aaApi_GetLastErrorDetail", CharSet = CharSet.Unicode)]
         private static extern IntPtr unsafe_aaApi_GetLastErrorDetail();
@@ -48,8 +48,12 @@ namespace CONNECT_Installer_PW
         [DllImport("dmscli.dll")]
         public static extern IntPtr aaApi_SelectDataSourceDataBufferByHandle(IntPtr hDatasource);
 
-        [DllImport("dmscli.dll", CharSet = CharSet.Unicode)]
-        public static extern IntPtr aaApi_DmsDataBufferGetStringProperty(IntPtr hDataBuffer, Int32 lPropertyId, Int32 lIdxRow);
+        [DllImport("dmscli.dll", EntryPoint = "aaApi_DmsDataBufferGetStringProperty", CharSet = CharSet.Unicode)]
+        private static extern IntPtr unsafe_aaApi_DmsDataBufferGetStringProperty(IntPtr hDataBuffer, Int32 lPropertyId, Int32 lIdxRow);
+        public static String aaApi_DmsDataBufferGetStringProperty(IntPtr hDataBuffer, Int32 lPropertyId, Int32 lIdxRow)
+        {
+            return Marshal.PtrToStringUni(unsafe_aaApi_DmsDataBufferGetStringProperty(hDataBuffer, lPropertyId, lIdxRow));
+        }
 
         [DllImport("dmscli.dll")]
         public static extern void aaApi_DmsDataBufferFree(IntPtr hDataBuffer);		
@@ -199,5 +203,62 @@ namespace CONNECT_Installer_PW
 		{
 			return Marshal.PtrToStringUni(unsafe_aaApi_SqlSelectGetData(iRow, iColumn));
 		}
+
+        // *************** called by the sync tool (DorveVia)
+        [DllImport("dmscli.dll", CharSet = CharSet.Unicode)]
+        public static extern bool aaApi_Login(Int32 lDSType, String lpctstrDataSource, String lpctstrUsername, String lpctstrPassword, String lpctstrSchema);
+
+        [DllImport("dmscli.dll")]
+        public static extern bool aaApi_GetCurrentSession(ref UInt32 phSession);
+
+        [DllImport("dmscli.dll")]
+        public static extern bool aaApi_SetCurrentSession(UInt32 hSession);
+
+        [DllImport("dmscli.dll", CharSet = CharSet.Unicode)]
+        public static extern bool aaApi_GetDocumentNamePath2(Int32 lProjectId, Int32 lDocumentId, bool bUseDesc, char tchSeparator, StringBuilder lptstrBuffer, Int32 lBufferLen);
+
+        [DllImport("dmscli.dll")]
+        public static extern Int32 aaApi_GetProjectNumericProperty(Int32 iPropertyId, Int32 lIndex);
+
+        [DllImport("dmscli.dll")]
+        public static extern Int32 aaApi_SelectChildProjects(Int32 lProjectId);
+
+        [DllImport("dmscli.dll")]
+        public static extern IntPtr aaApi_SelectProjectDataBufferChilds2(Int32 lProjectId, bool bRecursive);
+
+        [DllImport("dmscli.dll")]
+        public static extern Int32 aaApi_DmsDataBufferGetCount(IntPtr hDataBuffer);
+
+        [DllImport("dmscli.dll")]
+        public static extern Int32 aaApi_DmsDataBufferGetNumericProperty(IntPtr hDataBuffer, Int32 lPropertyId, Int32 lIdxRow);
+
+        [DllImport("dmscli.dll", CharSet = CharSet.Unicode)]
+        public static extern IntPtr aaApi_SelectDocumentDataBufferByProp(Int32 lProjectId, Int32 lDocumentId, Int32 lStorageId, Int32 lFileType, Int32 lItemType, Int32 lApplicationId,
+            String lpctstrName, String lpctstrFileName, String lpctstrDesc, String lpctstrVersion, Int32 lCreatorId, Int32 lUpdaterId, Int32 lLastUserId, Int32 lWorkspaceProfileId,
+            String lpctstrFileUpdateTime, Int32 lWorkflowId, Int32 lStateId);
+
+        [DllImport("dmscli.dll", CharSet = CharSet.Unicode)]
+        public static extern bool aaApi_CopyDocument(Int32 lSourceProjectId, Int32 lSourceDocumentId, Int32 lTargetProjectId, ref Int32 plTargetDocumentId,
+            String lpctstrWorkdir, String lpctstrName, String lpctstrFileName, String lpctstrDesc, UInt32 ulFlags);
+
+        [DllImport("dmscli.dll")]
+        public static extern bool aaApi_DeleteProject(Int32 lProjectId, Int32 lFlags, IntPtr fpCallBack, IntPtr aaUserParam, ref Int32 plCount);
+
+        [DllImport("dmscli.dll")]
+        public static extern bool aaApi_DeleteProjectById(Int32 lProjectId);
+
+        [DllImport("dmscli.dll")]
+        public static extern bool aaApi_UpgradeFolderToRichProject(IntPtr pProject, IntPtr hPropertyBuffer, bool bRecursive);
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct AADMSPROJITEM
+        {
+            public UInt32 ulFlags;
+            public Int32 lProjectId;
+            public Int32 lEnvironmentId;
+            public Int32 lStorageId;
+            public Int32 lTypeId;
+            public Int32 lWorkspaceProfileId;
+        }
     }
 }
