@@ -1,0 +1,158 @@
+using System;
+using System.IO;
+using System.Text;
+using BeltaNo;
+using Microsoft.Win32;
+using Xunit;
+using G = CONNECT_Installer_PW.MyOverallGlobals;
+using Installer = CONNECT_Installer_PW.Methods;
+using S = DorveVia.Globals.MyOverallGlobals;
+
+namespace NorleLor.Tests
+{
+    /// <summary>Jobs that run through ProjectWise, on its stand-in. Its state lasts for the test run, so each test uses folders of its own.</summary>
+    public class ProjectWiseTests : Sandbox
+    {
+        private static int Folder(string path)
+        {
+            return PWWrappers.aaApi_GetProjectIdByNamePath(path);
+        }
+
+        private static int BlockId(PWConstants.eWorkspaceLevelType_t level, string name)
+        {
+            IntPtr blocks = PWWrappers.workspace_selectConfBlocksByLevel(level);
+            for (int i = 0; i < PWWrappers.workspace_getItemCountInDataBuffer(blocks); i++)
+            {
+                if (PWWrappers.workspace_getDataBufferStringProperty(blocks, PWConstants.WPCONFBLOCKPROP_NAME, i) == name)
+                    return PWWrappers.workspace_getDataBufferNumericProperty(blocks, PWConstants.WPCONFBLOCKPROP_ID, i);
+            }
+            return 0;
+        }
+
+        /// <summary>The values the wizard hands install() for a new managed workspace under the folder root.</summary>
+        private static void NewManagedWorkspace(string root)
+        {
+            using (RegistryKey hklm = LocalMachine32())
+            {
+                hklm.CreateSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall").Close();
+                hklm.CreateSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Run").Close();
+            }
+            G.defaultpwDSName = DataSource;
+            Assert.True(Installer.logintoPWSilent());
+            G.newestVersion = "1.0.0.0";
+            G.defaultInstallDir = @"Install\";
+            G.defaultSyncDir = @"Sync\";
+            G.defaultORDVersion = "Most_Current";
+            G.defaultGAOptIn = true;
+            G.defaultsnewMW = true;
+            G.defaultCADDDir = Documents + root + @"\";
+            G.defaultDefineCustom = true;
+            G.defaultCustomDir = Documents + root + @"\CONNECT_Config\";
+            G.defaultOrgDir = Documents + root + @"\CONNECT_Config\Organization\";
+            G.defaultWorkSpaceDir = Documents + root + @"\CONNECT_Config\WorkSpaces\SOLRIMEX\";
+            G.defaultWorkSetDir = Documents + @"Projects\";
+            G.defaultSetWorkSetTemplatesDir = true;
+            G.defaultWorkSetTemplatesDir = Documents + root + @"Templates\";
+        }
+
+        [Fact]
+        public void Install_sets_up_a_new_managed_workspace()
+        {
+            int caddId = 0;
+            Assert.True(PWWrappers.aaApi_CreateProject(ref caddId, 0, 1, 1, 0, 0, 0, 0, "CADDNew", ""));
+            NewManagedWorkspace("CADDNew");
+
+            string results = Installer.install();
+
+            Assert.EndsWith("Program Successfully Installed!", results);
+            Assert.DoesNotContain("canceled", results.ToLowerInvariant());
+            Assert.True(File.Exists(G.defaultInstallDir + "DorveVia.exe"));
+            Assert.Equal(new[] { "WorkSpaceDir=" + G.defaultWorkSpaceDir, "WorkSetTemplateDir=" + G.defaultWorkSetTemplatesDir, "ORDVersion=Most_Current", "PWDSName=" + DataSource },
+                File.ReadAllLines(G.defaultSyncDir + "SetUpInfo.txt"));
+            using (RegistryKey product = LocalMachine32().OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW"))
+            {
+                Assert.Equal(G.defaultSyncDir, product.GetValue("SyncFilesDir"));
+            }
+            using (RegistryKey run = LocalMachine32().OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Run"))
+            {
+                Assert.Contains(@"\OhioDOT\IxletecDOTCADDNotifications\", (string)run.GetValue("NorleLorNotifications"));
+            }
+
+            int workspaceBlock = BlockId(PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_WORKSPACE, "NorleLorCEv1.0");
+            IntPtr vars = PWWrappers.workspace_selectConfBlockVars(workspaceBlock);
+            Assert.Equal(1, PWWrappers.workspace_getItemCountInDataBuffer(vars));
+            Assert.Equal("_USTN_WORKSPACENAME", PWWrappers.workspace_getDataBufferStringProperty(vars, PWConstants.WPCBSETTINGPROP_NAME, 0));
+            Assert.Equal(G.defaultWorkSpaceName, PWWrappers.workspace_getDataBufferStringProperty(vars, PWConstants.WPCBSETTINGPROP_VALUES, 0));
+
+            IntPtr links = PWWrappers.workspace_selectDmsAssocObjectLinkingConfBlock(BlockId(PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_PREDEFINED, "MicroStation_Configuration"));
+            Assert.Equal(1, PWWrappers.workspace_getItemCountInDataBuffer(links));
+            Assert.Equal((int)PWConstants.eWorkspaceAssocObjectType_t.WORKSPACEOBJECTTYPE_DATASOURCE, PWWrappers.workspace_getDataBufferNumericProperty(links, PWConstants.WPDMSASSOCPROP_OBJTYPE, 0));
+
+            Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(Folder(@"CADDNew\CONNECT_Config\WorkSpaces")));
+            Assert.Equal(G.defaultWorkSpaceName + ".cfg", PWWrappers.aaApi_GetDocumentStringProperty((int)PWConstants.DataSetStringPropertyID.DOCUMENTFILE_NAME, 0));
+            Assert.Equal(Folder("CADDNewTemplates"), PWWrappers.aaApi_GetNumericSetting((int)PWConstants.GlobalSettingRequestType.GLOBALSET_WORKSETFOLDER));
+        }
+
+        [Fact]
+        public void Install_cancels_when_the_CADD_standards_folder_is_missing_and_removes_what_it_made()
+        {
+            NewManagedWorkspace("CADDMissing");
+
+            string results = Installer.install();
+
+            Assert.DoesNotContain("Program Successfully Installed!", results);
+            Assert.Contains("Removed install folder", results);
+            Assert.False(Directory.Exists(G.defaultInstallDir));
+            Assert.False(Directory.Exists(G.defaultSyncDir));
+            Assert.Null(LocalMachine32().OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW"));
+        }
+
+        [Fact]
+        public void Sync_tool_logs_in_silently_to_the_datasource_it_was_set_up_for_only()
+        {
+            S.isPWLogedIn = false;
+            S.PWDSName = "OtherDS";
+            Assert.False(DorveVia.Methods.logintoPWSilent());
+
+            S.PWDSName = DataSource;
+            Assert.True(DorveVia.Methods.logintoPWSilent());
+            Assert.NotEqual(0u, S.PWSession);
+        }
+
+        [Fact]
+        public void CreateMissingPWFolder_creates_each_missing_level()
+        {
+            S.PWDSName = DataSource;
+            int top = 0;
+            Assert.True(PWWrappers.aaApi_CreateProject(ref top, 0, 1, 1, 0, 0, 0, 0, "Missing", ""));
+
+            int id = DorveVia.Methods.createMissingPWFolder(@"Missing\Level1\Level2", true);
+
+            Assert.True(Folder(@"Missing\Level1") > top);
+            Assert.Equal(Folder(@"Missing\Level1\Level2"), id);
+            var path = new StringBuilder(1024);
+            Assert.True(PWWrappers.aaApi_GetProjectNamePath2(id, false, '\\', path, 1024));
+            Assert.Equal(@"Missing\Level1\Level2", path.ToString());
+            Assert.Equal(id, DorveVia.Methods.createMissingPWFolder(@"Missing\Level1\Level2", true));
+        }
+
+        [Fact]
+        public void Resetstandards_deletes_the_standards_folder_and_empties_the_metadata()
+        {
+            S.PWDSName = DataSource;
+            S.WorkSpaceDir = Documents + @"Reset\SOLRIMEX\";
+            S.defaultSyncDir = @"Sync\";
+            Directory.CreateDirectory(S.defaultSyncDir);
+            File.WriteAllText(S.defaultSyncDir + "FTPSyncMetaData.txt", "ftp");
+            File.WriteAllText(S.defaultSyncDir + "FileSyncMetaData.txt", "file");
+            Assert.True(DorveVia.Methods.createMissingPWFolder(@"Reset\SOLRIMEX\Standards\Cells", true) > 0);
+
+            Assert.Equal("Successfully Reset Standards", DorveVia.Methods.resetstandards());
+
+            Assert.Equal(-1, Folder(@"Reset\SOLRIMEX\Standards"));
+            Assert.True(Folder(@"Reset\SOLRIMEX") > 0);
+            Assert.Equal("", File.ReadAllText(S.defaultSyncDir + "FTPSyncMetaData.txt"));
+            Assert.Equal("", File.ReadAllText(S.defaultSyncDir + "FileSyncMetaData.txt"));
+        }
+    }
+}
