@@ -34,7 +34,8 @@ namespace NorleLor.Tests
             G.defaultInstallDir = @"Install\";
             Directory.CreateDirectory(G.defaultInstallDir);
             G.newestVersion = "9.8.7.6";
-            using (RegistryKey key = LocalMachine32().CreateSubKey(UninstallKey())) key.SetValue("DisplayVersion", "1.0.0.0");
+            EnsureKey(UninstallKey());
+            using (RegistryKey key = LocalMachine32().OpenSubKey(UninstallKey(), true)) key.SetValue("DisplayVersion", "1.0.0.0");
 
             Assert.True(Installer.update());
 

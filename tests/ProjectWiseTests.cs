@@ -30,13 +30,10 @@ namespace NorleLor.Tests
         }
 
         /// <summary>The values the wizard hands install() for a new managed workspace under the folder root.</summary>
-        private static void NewManagedWorkspace(string root)
+        private void NewManagedWorkspace(string root)
         {
-            using (RegistryKey hklm = LocalMachine32())
-            {
-                hklm.CreateSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall").Close();
-                hklm.CreateSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Run").Close();
-            }
+            EnsureKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall");
+            EnsureKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Run");
             G.defaultpwDSName = DataSource;
             Assert.True(Installer.logintoPWSilent());
             G.newestVersion = "1.0.0.0";

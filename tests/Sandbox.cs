@@ -50,11 +50,38 @@ namespace NorleLor.Tests
             return @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{" + CONNECT_Installer_PW.MyOverallGlobals.ProgramGuid + "}";
         }
 
+        private readonly System.Collections.Generic.List<string> createdKeys = new System.Collections.Generic.List<string>();
+
+        /// <summary>Creates a key that Windows always has, when it is missing (as under Mono), and removes it afterwards.</summary>
+        protected void EnsureKey(string path)
+        {
+            using (RegistryKey hklm = LocalMachine32())
+            {
+                string[] parts = path.Split('\\');
+                for (int i = 1; i <= parts.Length; i++)
+                {
+                    string ancestor = string.Join("\\", parts, 0, i);
+                    if (hklm.OpenSubKey(ancestor) != null) continue;
+                    hklm.CreateSubKey(path).Close();
+                    createdKeys.Insert(0, ancestor); // the first missing level holds all that was created
+                    return;
+                }
+            }
+        }
+
         public virtual void Dispose()
         {
             using (RegistryKey hklm = LocalMachine32())
             {
-                foreach (string key in new[] { @"SOFTWARE\NorleLor", @"SOFTWARE\WOW6432Node", UninstallKey() })
+                foreach (string key in new[] { @"SOFTWARE\NorleLor", UninstallKey(), UninstallKey().Replace(@"SOFTWARE\", @"SOFTWARE\WOW6432Node\") })
+                {
+                    hklm.DeleteSubKeyTree(key, false);
+                }
+                using (RegistryKey run = hklm.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Run", true))
+                {
+                    if (run != null) run.DeleteValue("NorleLorNotifications", false);
+                }
+                foreach (string key in createdKeys)
                 {
                     hklm.DeleteSubKeyTree(key, false);
                 }
