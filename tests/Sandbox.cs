@@ -106,7 +106,6 @@ namespace NorleLor.Tests
                 RedirectStandardError = true,
                 RedirectStandardOutput = true
             });
-            server.ErrorDataReceived += (s, e) => { };
             server.BeginErrorReadLine();
             server.BeginOutputReadLine();
             for (int i = 0; i < 100; i++)

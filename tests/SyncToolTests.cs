@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using Xunit;
 using DorveVia;
 using G = DorveVia.Globals.MyOverallGlobals;
@@ -70,19 +71,12 @@ namespace NorleLor.Tests
             Assert.True(Methods.getRevertWarnings());
 
             Assert.Equal(new[] { "", "FTP item has different Version", "File Removed from FTP", "" },
-                Array.ConvertAll(ToArray(G.colLocalChanges), i => i.RevertIssues));
+                G.colLocalChanges.Select(i => i.RevertIssues).ToArray());
         }
 
         private static StandardsItem Local(string path, ChangeTypes change)
         {
             return new StandardsItem { ItemType = ItemTypes.File, FullPath = path, ChangeType = change, PrevVersion = G.AvailableVersions[0] };
-        }
-
-        private static StandardsItem[] ToArray(ObservableCollection<StandardsItem> items)
-        {
-            var array = new StandardsItem[items.Count];
-            items.CopyTo(array, 0);
-            return array;
         }
     }
 
