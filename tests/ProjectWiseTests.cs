@@ -64,6 +64,7 @@ namespace NorleLor.Tests
             Assert.EndsWith("Program Successfully Installed!", results);
             Assert.DoesNotContain("canceled", results.ToLowerInvariant());
             Assert.True(File.Exists(G.defaultInstallDir + "DorveVia.exe"));
+            Assert.True(File.Exists(G.defaultInstallDir + "INSTALLER.EXE"));
             Assert.Equal(new[] { "WorkSpaceDir=" + G.defaultWorkSpaceDir, "WorkSetTemplateDir=" + G.defaultWorkSetTemplatesDir, "ORDVersion=Most_Current", "PWDSName=" + DataSource },
                 File.ReadAllLines(G.defaultSyncDir + "SetUpInfo.txt"));
             using (RegistryKey product = LocalMachine32().OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW"))
