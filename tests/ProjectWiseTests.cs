@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using BeltaNo;
 using Microsoft.Win32;
@@ -89,6 +90,63 @@ namespace NorleLor.Tests
             Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(Folder(@"CADDNew\CONNECT_Config\WorkSpaces")));
             Assert.Equal(G.defaultWorkSpaceName + ".cfg", PWWrappers.aaApi_GetDocumentStringProperty((int)PWConstants.DataSetStringPropertyID.DOCUMENTFILE_NAME, 0));
             Assert.Equal(Folder("CADDNewTemplates"), PWWrappers.aaApi_GetNumericSetting((int)PWConstants.GlobalSettingRequestType.GLOBALSET_WORKSETFOLDER));
+        }
+
+        [Fact]
+        public void Initial_download_records_the_standards_and_sets_up_the_template_WorkSet()
+        {
+            int caddId = 0;
+            Assert.True(PWWrappers.aaApi_CreateProject(ref caddId, 0, 1, 1, 0, 0, 0, 0, "CADDInit", ""));
+            NewManagedWorkspace("CADDInit");
+            Assert.EndsWith("Program Successfully Installed!", Installer.install());
+
+            // as App.OnStartup does, with the versions that AvailableVersions.txt lists
+            S.AvailableVersions.Clear();
+            S.AvailableVersions.Add(new DorveVia.Version { DisplayVersion = "2024.1", VersionNum = 1.0 });
+            S.AvailableVersions.Add(new DorveVia.Version { DisplayVersion = "2024.2", VersionNum = 2.0 });
+            S.AvailableVersions.Add(new DorveVia.Version { DisplayVersion = "Most_Current", VersionNum = 0.0 });
+            using (RegistryKey product = LocalMachine32().OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW"))
+            {
+                S.defaultSyncDir = (string)product.GetValue("SyncFilesDir", "");
+            }
+            Assert.True(DorveVia.Methods.verifySyncFiles(S.defaultSyncDir));
+            S.isPWLogedIn = false;
+            Assert.True(DorveVia.Methods.logintoPWSilent());
+
+            // what downloadZIP puts into ProjectWise and the sync folder
+            string standards = S.WorkSpaceDir.Substring(Documents.Length) + @"Standards\";
+            string[] files = { @"Cells\NorleLor.cel", @"Dgnlib\NorleLor.dgnlib", @"WorkSetTemplates\000000_SOLRIMEX_TEMPLATE\seed.dgn" };
+            foreach (string file in files)
+            {
+                string folder = standards + file.Substring(0, file.LastIndexOf('\\')), name = file.Substring(file.LastIndexOf('\\') + 1);
+                File.WriteAllText(name, name);
+                int docId = 0, attribute = 0;
+                Assert.True(PWWrappers.aaApi_CreateDocument(ref docId, DorveVia.Methods.createMissingPWFolder(folder, true), 0, 0, 0, 0, 0, 0, Path.GetFullPath(name), name, name, null, null, false, 0x0002, new StringBuilder(2048), 2048, ref attribute));
+            }
+            string ftp = S.FTPWorkSpaceLoc + "Standards/";
+            File.WriteAllLines(S.defaultSyncDir + "FTPSyncMetaData.txt", new[]
+            {
+                ftp + "Cells/NorleLor.cel~01/02/2024 10:00:00 AM~File~12~2024.1",
+                ftp + "Dgnlib/NorleLor.dgnlib~01/02/2024 10:00:00 AM~File~15~2024.2",
+                ftp + "WorkSetTemplates/000000_SOLRIMEX_TEMPLATE/seed.dgn~01/02/2024 10:00:00 AM~File~8~"
+            });
+
+            Assert.True(DorveVia.Methods.setupInitialLocalMetadata());
+            Assert.True(DorveVia.Methods.setupTemplateWorkSet());
+
+            var recorded = File.ReadAllLines(S.defaultSyncDir + "FileSyncMetaData.txt").Select(line => line.Split('~')).ToDictionary(fields => fields[0]);
+            Assert.Equal(new[] { "Cells", "Dgnlib", "WorkSetTemplates", @"WorkSetTemplates\000000_SOLRIMEX_TEMPLATE" }.Select(f => standards + f).Concat(files.Select(f => standards + f)).OrderBy(p => p),
+                recorded.Keys.OrderBy(p => p));
+            Assert.Equal("2024.1", recorded[standards + files[0]][4]);
+            Assert.Equal("2024.2", recorded[standards + files[1]][4]);
+
+            int template = Folder(@"CADDInitTemplates\000000_SOLRIMEX_TEMPLATE");
+            Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(template));
+            Assert.Equal("seed.dgn", PWWrappers.aaApi_GetDocumentStringProperty((int)PWConstants.DataSetStringPropertyID.DOCUMENTFILE_NAME, 0));
+            IntPtr links = PWWrappers.workspace_selectDmsAssocObjectLinkingConfBlock(BlockId(PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_WORKSPACE, "NorleLorCEv1.0"));
+            Assert.Contains(Enumerable.Range(0, PWWrappers.workspace_getItemCountInDataBuffer(links)), row =>
+                PWWrappers.workspace_getDataBufferNumericProperty(links, PWConstants.WPDMSASSOCPROP_OBJID, row) == template
+                && PWWrappers.workspace_getDataBufferNumericProperty(links, PWConstants.WPDMSASSOCPROP_OBJTYPE, row) == (int)PWConstants.eWorkspaceAssocObjectType_t.WORKSPACEOBJECTTYPE_PROJECT);
         }
 
         [Fact]
