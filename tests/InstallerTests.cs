@@ -11,8 +11,6 @@ namespace NorleLor.Tests
     /// <summary>The installer's jobs that need no ProjectWise.</summary>
     public class InstallerTests : Sandbox
     {
-        private const string ProductKey = @"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW";
-
         [Fact]
         public void Both_programs_keep_their_main_window_at_the_root_of_their_resources()
         {

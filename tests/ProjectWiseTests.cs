@@ -68,7 +68,7 @@ namespace NorleLor.Tests
             Assert.True(File.Exists(G.defaultInstallDir + "INSTALLER.EXE"));
             Assert.Equal(new[] { "WorkSpaceDir=" + G.defaultWorkSpaceDir, "WorkSetTemplateDir=" + G.defaultWorkSetTemplatesDir, "ORDVersion=Most_Current", "PWDSName=" + DataSource },
                 File.ReadAllLines(G.defaultSyncDir + "SetUpInfo.txt"));
-            using (RegistryKey product = LocalMachine32().OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW"))
+            using (RegistryKey product = LocalMachine32().OpenSubKey(ProductKey))
             {
                 Assert.Equal(G.defaultSyncDir, product.GetValue("SyncFilesDir"));
             }
@@ -105,7 +105,7 @@ namespace NorleLor.Tests
             S.AvailableVersions.Add(new DorveVia.Version { DisplayVersion = "2024.1", VersionNum = 1.0 });
             S.AvailableVersions.Add(new DorveVia.Version { DisplayVersion = "2024.2", VersionNum = 2.0 });
             S.AvailableVersions.Add(new DorveVia.Version { DisplayVersion = "Most_Current", VersionNum = 0.0 });
-            using (RegistryKey product = LocalMachine32().OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW"))
+            using (RegistryKey product = LocalMachine32().OpenSubKey(ProductKey))
             {
                 S.defaultSyncDir = (string)product.GetValue("SyncFilesDir", "");
             }
@@ -160,7 +160,7 @@ namespace NorleLor.Tests
             Assert.Contains("Removed install folder", results);
             Assert.False(Directory.Exists(G.defaultInstallDir));
             Assert.False(Directory.Exists(G.defaultSyncDir));
-            Assert.Null(LocalMachine32().OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW"));
+            Assert.Null(LocalMachine32().OpenSubKey(ProductKey));
         }
 
         [Fact]

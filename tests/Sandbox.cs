@@ -17,6 +17,7 @@ namespace NorleLor.Tests
     {
         public const string DataSource = "NorleLorDS"; // the ProjectWise stand-in's one datasource
         public const string Documents = @"pw:\\" + DataSource + @"\Documents\";
+        public const string ProductKey = @"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW";
 
         private readonly string previousDirectory = Environment.CurrentDirectory;
         protected readonly string Folder = Path.Combine(Path.GetTempPath(), "norlelor-" + Guid.NewGuid().ToString("N"));
