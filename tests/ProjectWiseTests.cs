@@ -150,6 +150,16 @@ namespace NorleLor.Tests
         }
 
         [Fact]
+        public void GetPWFolderAddress_answers_the_folder_address_and_null_for_a_missing_folder()
+        {
+            int id = 0;
+            Assert.True(PWWrappers.aaApi_CreateProject(ref id, 0, 1, 1, 0, 0, 0, 0, "Address", ""));
+
+            Assert.Equal(Documents + "Address", PWHelpers.getPWFolderAddress(id));
+            Assert.Null(PWHelpers.getPWFolderAddress(-5));
+        }
+
+        [Fact]
         public void Install_cancels_when_the_CADD_standards_folder_is_missing_and_removes_what_it_made()
         {
             NewManagedWorkspace("CADDMissing");

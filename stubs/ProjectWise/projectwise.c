@@ -525,9 +525,9 @@ static BOOL copy_out(int project, int id, const wch *workdir, wch *buf, int len,
     return 1;
 }
 
-BOOL aaApi_CopyOutDocument(int project, int id, const wch *workdir, wch **buf, int len)
+BOOL aaApi_CopyOutDocument(int project, int id, const wch *workdir, wch *buf, int len)
 {
-    return copy_out(project, id, workdir, buf ? *buf : NULL, len, 0);
+    return copy_out(project, id, workdir, buf, len, 0);
 }
 
 BOOL aaApi_CheckOutDocument(int project, int id, const wch *workdir, wch *buf, int len)
@@ -615,7 +615,7 @@ int aaApi_GetWorkspaceProfileId(int project, int document)
 }
 
 /* ---------- PWManagedWorkspace ---------- */
-typedef struct { int op, valtype, valint; char valtext; double valdouble; } Value; /* PWConstants.WorkspaceValueInfo */
+typedef struct { int op, valtype, valint; const wch *valtext; double valdouble; } Value; /* PWConstants.WorkspaceValueInfo */
 
 BOOL workspace_createConfBlock(const wch *name, const wch *desc, uint32_t flags, int level, int *id)
 {

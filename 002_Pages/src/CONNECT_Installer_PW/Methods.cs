@@ -3094,7 +3094,7 @@ namespace CONNECT_Installer_PW
                             {
                                 string localFile1 = null;
                                 StringBuilder outFileName = new StringBuilder(1024);
-                                bool isCopiedOut1 = PWWrappers.aaApi_CopyOutDocument(foldID, DocID, localFile1, ref outFileName, 1024);
+                                bool isCopiedOut1 = PWWrappers.aaApi_CopyOutDocument(foldID, DocID, localFile1, outFileName, 1024);
                                 if (isCopiedOut1)
                                 {
                                     string filepath1 = outFileName.ToString();

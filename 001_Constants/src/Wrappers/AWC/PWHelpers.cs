@@ -16,6 +16,7 @@ namespace BeltaNo
                 // This function provides the full path based on the folder ID
                 StringBuilder buffer = new StringBuilder(1024);
                 bool success = PWWrappers.aaApi_GetProjectNamePath2(folderID, false, separator, buffer, 1024);
+                if (!success) return null;
                 string sPWFolderAddress = buffer.ToString();
 
                 //  Find out the datasource of the current folder

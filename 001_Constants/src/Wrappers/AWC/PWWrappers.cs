@@ -105,7 +105,7 @@ namespace BeltaNo
 		}
 		
 		[DllImport("dmawin.dll", CharSet = CharSet.Unicode)]
-		public static extern bool aaApi_CopyOutDocument(Int32 lProjectNo, Int32 lDocumentId, String lpctstrWorkdir, ref StringBuilder lptstrFileName, Int32 lBufferSize);
+		public static extern bool aaApi_CopyOutDocument(Int32 lProjectNo, Int32 lDocumentId, String lpctstrWorkdir, StringBuilder lptstrFileName, Int32 lBufferSize);
 
 		[DllImport("dmscli.dll", CharSet = CharSet.Unicode)]
 		public static extern bool aaApi_DeleteDocument(uint flags, Int32 projectId, Int32 documentId);
@@ -183,7 +183,7 @@ namespace BeltaNo
 		[DllImport("PWManagedWorkspace.dll", CharSet = CharSet.Unicode)]
 		public static extern bool workspace_getValueInfoFromBuffer2(IntPtr hBuffer, Int32 valIdx, ref IntPtr pValueInfo);
 		
-		[DllImport("PWManagedWorkspace.dll", EntryPoint = "workspace_getValueInfoFromBuffer", CharSet = CharSet.Unicode)]
+		[DllImport("PWManagedWorkspace.dll", CharSet = CharSet.Unicode)]
 		public static extern IntPtr workspace_selectConfBlockVar(Int32 varId);
 		
 		[DllImport("PWManagedWorkspace.dll", CharSet = CharSet.Unicode)]

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace BeltaNo
 {
@@ -566,7 +567,7 @@ namespace BeltaNo
             public eWorkspaceOperation_t opType;
             public eWorkspaceValue_t valType;
             public int valInt;
-            public char valText;
+            [MarshalAs(UnmanagedType.LPWStr)] public string valText;
             public double valDouble;
         }
 
