@@ -96,6 +96,7 @@ namespace NorleLor.Tests
         [InlineData("1.0.0.0", "1.0.0.0", CONNECT_Installer_PW.updateStatusTypes.Same)]
         [InlineData("1.2.0.0", "1.1.0.0", CONNECT_Installer_PW.updateStatusTypes.Newer)]
         [InlineData("1.1.0.0", "1.2.0.0", CONNECT_Installer_PW.updateStatusTypes.Older)]
+        [InlineData("1.10.0.0", "2.1.0.0", CONNECT_Installer_PW.updateStatusTypes.Older)]
         public void CompareVersions_tells_the_installed_version_from_this_one(string installed, string newest, CONNECT_Installer_PW.updateStatusTypes expected)
         {
             Assert.Equal(expected, Installer.compareVersions(installed, newest));
@@ -115,7 +116,7 @@ namespace NorleLor.Tests
         [Fact]
         public void GetAvailableVersions_reads_the_list_from_the_FTP_server_and_adds_Most_Current()
         {
-            ftp.Put("installer/AvailableVersions.txt", "2023.1~1.0\r\n2024.1~2.5");
+            ftp.Put("installer/AvailableVersions.txt", "2023.1~1.0\r\n\r\n2024.1~2.5\r\n");
 
             Assert.True(Installer.getAvailableVersions("ftp://127.0.0.1/installer/AvailableVersions.txt"));
 

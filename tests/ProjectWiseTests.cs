@@ -83,7 +83,11 @@ namespace NorleLor.Tests
             Assert.Equal("_USTN_WORKSPACENAME", PWWrappers.workspace_getDataBufferStringProperty(vars, PWConstants.WPCBSETTINGPROP_NAME, 0));
             Assert.Equal(G.defaultWorkSpaceName, PWWrappers.workspace_getDataBufferStringProperty(vars, PWConstants.WPCBSETTINGPROP_VALUES, 0));
 
-            IntPtr links = PWWrappers.workspace_selectDmsAssocObjectLinkingConfBlock(BlockId(PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_PREDEFINED, "MicroStation_Configuration"));
+            int versionsBlock = BlockId(PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_PREDEFINED, "MicroStation_Configuration");
+            IntPtr rootVar = PWWrappers.workspace_selectConfBlockVars(versionsBlock);
+            Assert.Equal("_CONFIGURATION_ROOT", PWWrappers.workspace_getDataBufferStringProperty(rootVar, PWConstants.WPCBSETTINGPROP_NAME, 0));
+            Assert.Equal(caddId.ToString(), PWWrappers.workspace_getDataBufferStringProperty(rootVar, PWConstants.WPCBSETTINGPROP_VALUES, 0));
+            IntPtr links = PWWrappers.workspace_selectDmsAssocObjectLinkingConfBlock(versionsBlock);
             Assert.Equal(1, PWWrappers.workspace_getItemCountInDataBuffer(links));
             Assert.Equal((int)PWConstants.eWorkspaceAssocObjectType_t.WORKSPACEOBJECTTYPE_DATASOURCE, PWWrappers.workspace_getDataBufferNumericProperty(links, PWConstants.WPDMSASSOCPROP_OBJTYPE, 0));
 
@@ -147,6 +151,22 @@ namespace NorleLor.Tests
             Assert.Contains(Enumerable.Range(0, PWWrappers.workspace_getItemCountInDataBuffer(links)), row =>
                 PWWrappers.workspace_getDataBufferNumericProperty(links, PWConstants.WPDMSASSOCPROP_OBJID, row) == template
                 && PWWrappers.workspace_getDataBufferNumericProperty(links, PWConstants.WPDMSASSOCPROP_OBJTYPE, row) == (int)PWConstants.eWorkspaceAssocObjectType_t.WORKSPACEOBJECTTYPE_PROJECT);
+        }
+
+        [Fact]
+        public void Install_into_an_existing_configuration_adds_the_WorkSpace_to_the_root_its_WorkSpaceSetup_names()
+        {
+            NewManagedWorkspace("CADDOld");
+            G.defaultsnewMW = false;
+            File.WriteAllText("WorkSpaceSetup.cfg", "_USTN_WORKSPACESROOT = " + Documents + @"CADDOld\Existing");
+            int docId = 0, attribute = 0;
+            Assert.True(PWWrappers.aaApi_CreateDocument(ref docId, Installer.createMissingPWFolder(@"CADDOld\CONNECT_Config", true), 0, 0, 0, 0, 0, 0, Path.GetFullPath("WorkSpaceSetup.cfg"), "WorkSpaceSetup.cfg", "WorkSpaceSetup.cfg", null, null, false, 0x0002, new StringBuilder(2048), 2048, ref attribute));
+
+            Assert.EndsWith("Program Successfully Installed!", Installer.install());
+
+            Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(Folder(@"CADDOld\Existing")));
+            Assert.Equal(G.defaultWorkSpaceName + ".cfg", PWWrappers.aaApi_GetDocumentStringProperty((int)PWConstants.DataSetStringPropertyID.DOCUMENTFILE_NAME, 0));
+            Assert.Equal(-1, Folder("pw:"));
         }
 
         [Fact]

@@ -77,11 +77,11 @@ namespace CONNECT_Installer_PW
                 {
                     MyOverallGlobals.isSilent = true;
                 }
-                if (item.ToUpper().Contains("/INSTALL"))
+                if (item.ToUpper() == "/INSTALL")
                 {
                     MyOverallGlobals.runas = runasTypes.Install;
                 }
-                else if (item.ToUpper().Contains("/UNINSTALL"))
+                else if (item.ToUpper() == "/UNINSTALL")
                 {
                     MyOverallGlobals.runas = runasTypes.Uninstall;
                 }
@@ -360,11 +360,12 @@ namespace CONNECT_Installer_PW
             // Find Current Installed Version
             try
             {
-                RegistryKey regkey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);  // use registryview and hivepath to make this 32 bit
-                RegistryKey sk1 = regkey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{" + MyOverallGlobals.ProgramGuid + "}");
-                MyOverallGlobals.curInstalledVersion = (String)sk1.GetValue("DisplayVersion", "");
-                MyOverallGlobals.updateStatus = Methods.compareVersions(MyOverallGlobals.curInstalledVersion, MyOverallGlobals.newestVersion);
-                sk1.Close();
+                using (RegistryKey regkey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))  // use registryview and hivepath to make this 32 bit
+                using (RegistryKey sk1 = regkey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{" + MyOverallGlobals.ProgramGuid + "}"))
+                {
+                    MyOverallGlobals.curInstalledVersion = (String)sk1.GetValue("DisplayVersion", "");
+                    MyOverallGlobals.updateStatus = Methods.compareVersions(MyOverallGlobals.curInstalledVersion, MyOverallGlobals.newestVersion);
+                }
                 MyOverallGlobals.alreadyInstalled = true;
             }
             catch (Exception)
@@ -616,7 +617,7 @@ namespace CONNECT_Installer_PW
                     Int32 getPWSetting = PWWrappers.aaApi_GetNumericSetting(144);
                     //Get the folder address from its folder id
                     MyOverallGlobals.regWorkSetTemplatesDir = PWHelpers.getPWFolderAddress(getPWSetting) + "\\";
-                    if (MyOverallGlobals.regWorkSetTemplatesDir == "")
+                    if (MyOverallGlobals.regWorkSetTemplatesDir == "\\")
                     {
                         MyOverallGlobals.foundregWorkSetTemplatesDir = false;
                         MyOverallGlobals.regWorkSetTemplatesDir = "Not Set";
@@ -747,7 +748,6 @@ namespace CONNECT_Installer_PW
 
                 if (MyOverallGlobals.foundregWorkSetTemplatesDir == false)
                 {
-                    MyOverallGlobals.boolpassedWorkSetTemplatesDir = true;
                     if (MyOverallGlobals.boolpassedWorkSetTemplatesDir == true)
                     {
                         MyOverallGlobals.defaultWorkSetTemplatesDir = MyOverallGlobals.passedWorkSetTemplatesDir;
@@ -835,9 +835,9 @@ namespace CONNECT_Installer_PW
                     if (MyOverallGlobals.isSilent)
                     {
                         Console.WriteLine("\n Installing...");
-                        Methods.install();
+                        int exitCode = Methods.install().EndsWith("Program Successfully Installed!") ? 0 : 1;
                         Console.WriteLine(MyOverallGlobals.strResults);
-                        Shutdown(1);
+                        Shutdown(exitCode);
                     }
                     else
                     {
@@ -850,9 +850,9 @@ namespace CONNECT_Installer_PW
                     if (MyOverallGlobals.isSilent)
                     {
                         Console.WriteLine("\n Updating...");
-                        Methods.update();
+                        int exitCode = Methods.update() ? 0 : 1;
                         Console.WriteLine(MyOverallGlobals.strResults);
-                        Shutdown(1);
+                        Shutdown(exitCode);
                     }
                     else
                     {
@@ -868,9 +868,9 @@ namespace CONNECT_Installer_PW
                     if (MyOverallGlobals.isSilent)
                     {
                         Console.WriteLine("\n Uninstalling...");
-                        Methods.uninstall();
+                        int exitCode = Methods.uninstall() ? 0 : 1;
                         Console.WriteLine(MyOverallGlobals.strResults);
-                        Shutdown(1);
+                        Shutdown(exitCode);
                     }
                     else
                     {

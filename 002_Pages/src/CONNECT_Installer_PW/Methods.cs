@@ -47,8 +47,8 @@ namespace CONNECT_Installer_PW
             }
             else
             {
-                int currentversionValue = Convert.ToInt32(curVersion.Replace(".", ""));
-                int newVersionValue = Convert.ToInt32(newVersion.Replace(".", ""));
+                System.Version currentversionValue = new System.Version(curVersion);
+                System.Version newVersionValue = new System.Version(newVersion);
                 if (currentversionValue > newVersionValue)
                 {
                     return updateStatusTypes.Newer;
@@ -85,7 +85,7 @@ namespace CONNECT_Installer_PW
                     string stringlist = client.DownloadString(url);
                     client.Dispose();
                     MyOverallGlobals.VersionList.Clear();
-                    var tmpVersionList = stringlist.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
+                    var tmpVersionList = stringlist.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (var t in tmpVersionList)
                     {
                         var temp = t.Split('~');
@@ -1164,6 +1164,7 @@ namespace CONNECT_Installer_PW
                 catch
                 {
                     MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + @"Failed to Create Notifications ProgramData directory, Install Canceled";
+                    CancelInstall();
                     return MyOverallGlobals.strResults;
                 }
             }
@@ -2191,7 +2192,7 @@ namespace CONNECT_Installer_PW
                 {
                     try
                     {
-                        baseKey.DeleteSubKey(@"SOFTWARE\NorleLor");
+                        baseKey.DeleteSubKeyTree(@"SOFTWARE\NorleLor");
                     }
                     catch
                     {
@@ -2490,15 +2491,20 @@ namespace CONNECT_Installer_PW
                         pfc1.AddFontFile(fontInstallFilePath);
 
                         var fontFamilyName = pfc1.Families[0].Name;
+                        // each face gets its own entry, named as uninstall removes them
+                        var fontFileName = extractedfileName.ToUpper();
+                        var fontStyleName = fontFileName.Contains("_BOLDITALICS") ? " Bold Italic" : fontFileName.Contains("_BOLD") ? " Bold" : fontFileName.Contains("_ITALICS") ? " Italic" : "";
 
 
                         var is1 = AddFontResource(fontInstallFilePath);
-                        Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", fontFamilyName + " (TrueType)", extractedfileName, RegistryValueKind.String);
+                        Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion\Fonts", fontFamilyName + fontStyleName + " (TrueType)", extractedfileName, RegistryValueKind.String);
                         MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Installed font, " + embedName;
                     }
                     else
                     {
+                        RemoveFontResource(fontInstallFilePath);
                         File.Copy(localfilefullpath, fontInstallFilePath, true);
+                        AddFontResource(fontInstallFilePath);
 
                         MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Updated Font already Installed, " + embedName;
                     }
@@ -2535,7 +2541,7 @@ namespace CONNECT_Installer_PW
 
 
                 DirectorySecurity dSecurity = dInfo.GetAccessControl();
-                dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
+                dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
 
                 dInfo.SetAccessControl(dSecurity);
                 return true;
@@ -2608,7 +2614,7 @@ namespace CONNECT_Installer_PW
                             csbWSValue1 = new PWConstants.WorkspaceValueInfo();
                             csbWSValue1.opType = PWConstants.eWorkspaceOperation_t.WORKSPACEOPTYPE_ASSIGNMENT;
                             csbWSValue1.valType = PWConstants.eWorkspaceValue_t.WORKSPACEVALTYPE_PROJECT;
-                            csbWSValue1.valInt = 710;
+                            csbWSValue1.valInt = cfgCADDFoldID;
                             csbWSValue1.valDouble = 0;
 
                             int valueSize1 = Marshal.SizeOf(typeof(PWConstants.WorkspaceValueInfo));
@@ -3324,7 +3330,7 @@ namespace CONNECT_Installer_PW
                 {
                     if (tempWorkSpaceLoc.ToUpper().Contains((pwDSProject).ToUpper()))//checks first part to verify valid pw path
                     {
-                        tempWorkSpaceLoc = pwDSProject + tempWorkSpaceLoc.Substring(pwDSProject.Length);
+                        tempWorkSpaceLoc = tempWorkSpaceLoc.Substring(pwDSProject.Length);
                     }
                     else
                     {
