@@ -132,7 +132,8 @@ namespace NorleLor.Tests
             {
                 ftp + "Cells/NorleLor.cel~01/02/2024 10:00:00 AM~File~12~2024.1",
                 ftp + "Dgnlib/NorleLor.dgnlib~01/02/2024 10:00:00 AM~File~15~2024.2",
-                ftp + "WorkSetTemplates/000000_SOLRIMEX_TEMPLATE/seed.dgn~01/02/2024 10:00:00 AM~File~8~"
+                ftp + "WorkSetTemplates/000000_SOLRIMEX_TEMPLATE/seed.dgn~01/02/2024 10:00:00 AM~File~8~",
+                ftp + "Cells/NotDownloaded.cel~01/02/2024 10:00:00 AM~File~9~2024.1"
             });
 
             Assert.True(DorveVia.Methods.setupInitialLocalMetadata());

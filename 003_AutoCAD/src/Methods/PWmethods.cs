@@ -75,7 +75,7 @@ namespace DorveVia
                 {
                     
                     // Display the login box
-                    StringBuilder DatasourceName = new StringBuilder();
+                    StringBuilder DatasourceName = new StringBuilder(50);
                     DatasourceName.Append(Globals.MyOverallGlobals.PWDSName);
                     IntPtr res = BeltaNo.PWWrappers.aaApi_LoginDlgExt(IntPtr.Zero, null, 2, DatasourceName, 50, null, null, null);
 
@@ -265,9 +265,8 @@ namespace DorveVia
         {
             try
             {
-                System.Net.WebClient wc = new System.Net.WebClient();
-                string webData = wc.DownloadString(url);
-                wc.Dispose();
+                string webData;
+                using (System.Net.WebClient wc = new System.Net.WebClient()) webData = wc.DownloadString(url);
 
                 Globals.MyOverallGlobals.AvailableVersions.Clear();
                 string[] rowandcol = webData.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
@@ -1002,6 +1001,7 @@ namespace DorveVia
                             LocalPath = LocalPath.Replace("/", @"\");
                             LocalPath = LocalPath.Substring(tempWorkDir.Length);
                             StandardsItem tempfoundit = tempsessionwork.Find(z => z.FullPath == LocalPath);
+                            if (tempfoundit == null) { continue; }
                             try
                             {
                                 Version tempversionfound = Globals.MyOverallGlobals.AvailableVersions.Find(z => z.DisplayVersion == curLineSplit[4]);
@@ -1119,7 +1119,7 @@ namespace DorveVia
                     {
                         StandardsItem tempfoundit = Globals.MyOverallGlobals.curFTPData.Find(z => z.FullPath == tempsplit[0]);
                         Version tempverfound = Globals.MyOverallGlobals.AvailableVersions.Find(z => z.DisplayVersion == tempsplit[4]);
-                        tempfoundit.CurVersion = tempverfound;
+                        tempfoundit.CurVersion = tempverfound ?? new Version(); // a version not in AvailableVersions counts as none
                     }
                     catch { continue; }
                 }
@@ -2042,6 +2042,7 @@ namespace DorveVia
                 catch
                 {
                     Globals.MyOverallGlobals.logFile.Add("*Failed to Revert some or all Local Files check log file-- " + DateTime.Now.ToString("MM\\/dd\\/yyyy h\\:mm tt"));
+                    failedSomething = false;
                 }
 
                 if (worker != null)
@@ -2497,6 +2498,7 @@ namespace DorveVia
                 catch
                 {
                     Globals.MyOverallGlobals.logFile.Add("*Failed to apply some or all FTP changes to Local -- " + DateTime.Now.ToString("MM\\/dd\\/yyyy h\\:mm tt"));
+                    failedSomething = false;
                 }
 
                 //save metadata

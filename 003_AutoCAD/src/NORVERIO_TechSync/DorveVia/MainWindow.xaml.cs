@@ -277,6 +277,7 @@ namespace DorveVia
         {
             // updating selected version value
             Version selected = (Version)cboxVersions.SelectedItem;
+            if (selected == null) { return; }
             Globals.MyOverallGlobals.ORDVersion = selected.DisplayVersion;
             
         }
@@ -507,6 +508,7 @@ namespace DorveVia
             worker.ReportProgress(2, string.Format("Initial Download started..."));
 
             bool IntialDownload = Methods.runintialDownload(worker);
+            e.Result = IntialDownload;
 
 
         }
@@ -515,6 +517,7 @@ namespace DorveVia
             progressBar1.IsIndeterminate = false;
             progressBar1.Value = 0;
             ProgressText.Content = Globals.MyOverallGlobals.workerResult;
+            if (e.Error != null || !(bool)e.Result) { cboxVersions.IsEnabled = true; return; } // stay ready for another initial download
 
             //re-do the combobox options
             btnInitialDownload.Visibility = System.Windows.Visibility.Hidden;

@@ -108,10 +108,11 @@ namespace DorveVia
             {
                 try
                 {
-                    RegistryKey lmkey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-                    RegistryKey aKey = lmkey.OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW");
-                    Globals.MyOverallGlobals.regSyncDir = (String)aKey.GetValue("SyncFilesDir", "");
-                    aKey.Close();
+                    using (RegistryKey lmkey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
+                    using (RegistryKey aKey = lmkey.OpenSubKey(@"SOFTWARE\NorleLor\CADD\Connect\NorleLorCADDStandardsInstaller_PW"))
+                    {
+                        Globals.MyOverallGlobals.regSyncDir = (String)aKey.GetValue("SyncFilesDir", "");
+                    }
                 }
                 catch { }
             }
@@ -166,13 +167,11 @@ namespace DorveVia
                 {
                     if (Methods.checkforInitialDownload())
                     {
-                        Methods.runSync(null);
-                        Shutdown(1);
+                        Shutdown(Methods.runSync(null) ? 0 : 1);
                     }
                     else
                     {
-                        Methods.runintialDownload(null);
-                        Shutdown(1);
+                        Shutdown(Methods.runintialDownload(null) ? 0 : 1);
                     }
                 }
             }

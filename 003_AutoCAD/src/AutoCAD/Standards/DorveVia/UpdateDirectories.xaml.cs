@@ -135,7 +135,7 @@ namespace DorveVia
             //update SetUpFiles, if this fails abort operation and revert back to orginial directories
             //do not want to update Sync Files if the SetupFiles don't get updated!
 
-            String[] lines = { "WorkSpaceDir=" + txtWorkSpaceDir.Text, "WorkSetTemplateDir=" + txtWorkSetDir.Text, "ORDVersion=" + Globals.MyOverallGlobals.savedORDVersion, "PWDSName=" + Globals.MyOverallGlobals.PWDSName };
+            String[] lines = { "WorkSpaceDir=" + newWorkSpaceText, "WorkSetTemplateDir=" + txtWorkSetDir.Text, "ORDVersion=" + Globals.MyOverallGlobals.savedORDVersion, "PWDSName=" + Globals.MyOverallGlobals.PWDSName };
 
             try
             {
@@ -278,7 +278,7 @@ namespace DorveVia
             }
 
             //Update names in DorveVia.UpdateDirectory
-            Globals.MyOverallGlobals.WorkSpaceDir = txtWorkSpaceDir.Text;
+            Globals.MyOverallGlobals.WorkSpaceDir = newWorkSpaceText;
             Globals.MyOverallGlobals.WorkSetDir = txtWorkSetDir.Text;
             Globals.MyOverallGlobals.logFile.Add("***Updated Directories Successfully!");
             try
