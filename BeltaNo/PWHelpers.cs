@@ -20,10 +20,8 @@ namespace BeltaNo
                 string sPWFolderAddress = buffer.ToString();
 
                 //  Find out the datasource of the current folder
-                IntPtr aHDatasource = IntPtr.Zero;
-                aHDatasource = PWWrappers.aaApi_GetActiveDatasource();
-                IntPtr aHBuffer = IntPtr.Zero;
-                aHBuffer = PWWrappers.aaApi_SelectDataSourceDataBufferByHandle(aHDatasource);
+                IntPtr aHDatasource = PWWrappers.aaApi_GetActiveDatasource();
+                IntPtr aHBuffer = PWWrappers.aaApi_SelectDataSourceDataBufferByHandle(aHDatasource);
 
                 //' Get the URL of the datasource
                 Int32 aPropertyId2 = 7;

@@ -614,7 +614,7 @@ namespace CONNECT_Installer_PW
                 try
                 {
                     // the PWSetting 144 is the Paths->WorkSets->Templates Directory from the user PW MeS file.  PW user must have this filled in correctly for us to get the path
-                    Int32 getPWSetting = PWWrappers.aaApi_GetNumericSetting(144);
+                    Int32 getPWSetting = PWWrappers.aaApi_GetNumericSetting((int)PWConstants.GlobalSettingRequestType.GLOBALSET_WORKSETFOLDER);
                     //Get the folder address from its folder id
                     MyOverallGlobals.regWorkSetTemplatesDir = PWHelpers.getPWFolderAddress(getPWSetting) + "\\";
                     if (MyOverallGlobals.regWorkSetTemplatesDir == "\\")

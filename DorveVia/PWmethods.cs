@@ -77,7 +77,7 @@ namespace DorveVia
                     // Display the login box
                     StringBuilder DatasourceName = new StringBuilder(50);
                     DatasourceName.Append(Globals.MyOverallGlobals.PWDSName);
-                    IntPtr res = BeltaNo.PWWrappers.aaApi_LoginDlgExt(IntPtr.Zero, null, 2, DatasourceName, 50, null, null, null);
+                    IntPtr res = BeltaNo.PWWrappers.aaApi_LoginDlgExt(IntPtr.Zero, null, BeltaNo.PWConstants.AALOGIN_NO_DS_SELECT, DatasourceName, 50, null, null, null);
 
                     // Check the returned value
                     if (res == BeltaNo.PWConstants.IDOK)
@@ -578,7 +578,7 @@ namespace DorveVia
                         return false;
                     }
                     string tempLocalWorkdir = (Globals.MyOverallGlobals.WorkSpaceDir.Substring(tempWorkDir.Length));
-                    int tempworkTempfolder = BeltaNo.PWWrappers.aaApi_GetNumericSetting(144);
+                    int tempworkTempfolder = BeltaNo.PWWrappers.aaApi_GetNumericSetting((int)BeltaNo.PWConstants.GlobalSettingRequestType.GLOBALSET_WORKSETFOLDER);
                     if (tempworkTempfolder > 0)
                     {
                         // setup the Base Directory path name.
@@ -600,8 +600,8 @@ namespace DorveVia
                                 for (int ii = 0; ii <= tempsubsubTemplatecount - 1; ii++)
                                 {
                                     //***************Get the next project or document ************************
-                                    int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetNumericProperty(tempsubsubTemplateBuff, 1, ii); // the ID of the folder in pw
-                                    string tempsubsubTemplateName = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetStringProperty(tempsubsubTemplateBuff, 12, ii); // the name of the folder in pw
+                                    int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetNumericProperty(tempsubsubTemplateBuff, BeltaNo.PWConstants.PROJ_PROP_ID, ii); // the ID of the folder in pw
+                                    string tempsubsubTemplateName = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetStringProperty(tempsubsubTemplateBuff, BeltaNo.PWConstants.PROJ_PROP_NAME, ii); // the name of the folder in pw
                                     //---------------Verify folder exists in workspace--------------------
                                     int tempverifysubfolder = BeltaNo.PWWrappers.aaApi_GetProjectIdByNamePath(strBaseDir + tempsubsubTemplateName);
                                     if (tempverifysubfolder <= 0) //not yet in workspace
@@ -610,11 +610,13 @@ namespace DorveVia
                                         if (tempsubsubTemplateName.ToUpper() == "000000_SOLRIMEX_TEMPLATE" || tempsubsubTemplateName.ToUpper().Contains("SOLRIMEX_TEMPLATE"))
                                         {
                                             BeltaNo.PWWrappers.aaApi_SelectProject(tempverifysubfolder); //select in PW
-                                            int tempenv = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(21, 0);
-                                            int tempwork = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(27, 0);
-                                            int tempstorage = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(4, 0);
+                                            int tempenv = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(BeltaNo.PWConstants.PROJ_PROP_ENVIRONMENTID, 0);
+                                            int tempwork = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(BeltaNo.PWConstants.PROJ_PROP_WSPACEPROFID, 0);
+                                            int tempstorage = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(BeltaNo.PWConstants.PROJ_PROP_STORAGEID, 0);
                                             IntPtr lpPropertyBuffer = IntPtr.Zero;
-                                            BeltaNo.PWWrappers.AADMSPROJITEM data = new BeltaNo.PWWrappers.AADMSPROJITEM { ulFlags = 2091u, lProjectId = tempverifysubfolder, lEnvironmentId = tempenv, lStorageId = tempstorage, lTypeId = 2, lWorkspaceProfileId = tempwork }; //update this for workset folder
+                                            BeltaNo.PWWrappers.AADMSPROJITEM data = new BeltaNo.PWWrappers.AADMSPROJITEM { ulFlags = BeltaNo.PWConstants.AADMSPROJF_PROJECTID | BeltaNo.PWConstants.AADMSPROJF_ENVID
+                                                | BeltaNo.PWConstants.AADMSPROJF_STORAGEID | BeltaNo.PWConstants.AADMSPROJF_TYPEID | BeltaNo.PWConstants.AADMSPROJF_WSPACEPROFID,
+                                                lProjectId = tempverifysubfolder, lEnvironmentId = tempenv, lStorageId = tempstorage, lTypeId = BeltaNo.PWConstants.AADMS_PROJECT_TYPE_RICH, lWorkspaceProfileId = tempwork }; //update this for workset folder
                                             int size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(BeltaNo.PWWrappers.AADMSPROJITEM));
                                             IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(size);
                                             System.Runtime.InteropServices.Marshal.StructureToPtr(data, intPtr, false);
@@ -630,16 +632,15 @@ namespace DorveVia
                                                 {
                                                     for (int i = 0; i < tempHolder2; i++)
                                                     {
-                                                        string temploc = BeltaNo.PWWrappers.workspace_getDataBufferStringProperty(temps, 0, i); //search for the configuration block
+                                                        string temploc = BeltaNo.PWWrappers.workspace_getDataBufferStringProperty(temps, BeltaNo.PWConstants.WPCONFBLOCKPROP_NAME, i); //search for the configuration block
                                                         string tempprojgetname = System.IO.Path.GetFileName(Globals.MyOverallGlobals.WorkSpaceDir.TrimEnd('\\'));
                                                         if (temploc.ToUpper() == ("NorleLorCEv1.0").ToUpper())
                                                         {
-                                                            int tempprojID = BeltaNo.PWWrappers.workspace_getDataBufferNumericProperty(temps, 6, i);    //found template add to new project
+                                                            int tempprojID = BeltaNo.PWWrappers.workspace_getDataBufferNumericProperty(temps, BeltaNo.PWConstants.WPCONFBLOCKPROP_ID, i);    //found template add to new project
                                                             //get the current associations
                                                             int tempProjStatus = BeltaNo.PWWrappers.aaApi_SelectProject(tempverifysubfolder);
                                                             if (tempProjStatus == 1)
                                                             {
-                                                                string tempprojectname = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(25, 0);
                                                                 Guid assoc = new Guid();
                                                                 int paramProjectID = tempverifysubfolder; // the projectid determines the assoc object must live in the project partition specified.
                                                                 IntPtr temp3 = BeltaNo.PWWrappers.workspace_selectDmsAssocObjectByID((int)BeltaNo.PWConstants.eWorkspaceAssocObjectType_t.WORKSPACEOBJECTTYPE_PROJECT, ref assoc, paramProjectID);
@@ -648,7 +649,7 @@ namespace DorveVia
                                                                 uint flags = 0;
                                                                 if (tempHolder3 > 0)
                                                                 {
-                                                                    tempassocID = BeltaNo.PWWrappers.workspace_getDataBufferNumericProperty(temp3, 0, 0);
+                                                                    tempassocID = BeltaNo.PWWrappers.workspace_getDataBufferNumericProperty(temp3, BeltaNo.PWConstants.WPDMSASSOCPROP_ID, 0);
                                                                 }
                                                                 else
                                                                 {
@@ -666,7 +667,7 @@ namespace DorveVia
                                                                 }
                                                                 if (tempassocID > 0)
                                                                 {
-                                                                    bool result2 = BeltaNo.PWWrappers.workspace_linkDmsAssocObjToConfBlock(tempassocID, tempprojID, -3);
+                                                                    bool result2 = BeltaNo.PWWrappers.workspace_linkDmsAssocObjToConfBlock(tempassocID, tempprojID, BeltaNo.PWConstants.WORKSPACE_SORTORDER_LAST);
                                                                 }
                                                             }
                                                             break;
@@ -744,12 +745,12 @@ namespace DorveVia
                                 //***************Get the next project or document ************************
                                 bSepralator = '\\';
                                 //get file id and Path name
-                                int tempsearchedDocID = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetNumericProperty(tempsubsubTemplateBuffdoc, 1, j);
+                                int tempsearchedDocID = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetNumericProperty(tempsubsubTemplateBuffdoc, BeltaNo.PWConstants.DOC_PROP_ID, j);
                                 StringBuilder basedirdocpath = new StringBuilder(1024);
                                 bool h = BeltaNo.PWWrappers.aaApi_GetDocumentNamePath2(curSearchFolderIDs[0], tempsearchedDocID, false, bSepralator, basedirdocpath, 1024);
                                 string tempsearchedDocPath = basedirdocpath.ToString();
                                 //get file name
-                                string tempsearchedDocName = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetStringProperty(tempsubsubTemplateBuffdoc, 20, j);
+                                string tempsearchedDocName = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetStringProperty(tempsubsubTemplateBuffdoc, BeltaNo.PWConstants.DOC_PROP_NAME, j);
 
                                 //get file path in template
                                 string temptemplatedocPath = tempsearchedDocPath.Replace(strBaseDir, strBaseDir2).TrimEnd(tempsearchedDocName.ToCharArray());
@@ -772,10 +773,10 @@ namespace DorveVia
                                 for (int e = 0; e <= tempverifySubFiles - 1; e++)
                                 {
                                     //get the string in position e
-                                    string tempholderinner = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, e);
+                                    string tempholderinner = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, e);
                                     if (tempholderinner.ToUpper() == tempsearchedDocName.ToUpper())
                                     {
-                                        tempsearchedworkdocID = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(1, e);
+                                        tempsearchedworkdocID = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_ID, e);
 
                                         //delete file
                                         bool delworkstatus = BeltaNo.PWWrappers.aaApi_DeleteDocument(0, tempsubsubverifyFolderdoc, tempsearchedworkdocID);
@@ -799,7 +800,7 @@ namespace DorveVia
                             for (int k = 0; k <= tempsubsubTemplatecountproj - 1; k++)
                             {
                                 //project is found in buffer, create new add to list to keep loop moving
-                                int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(1, k);
+                                int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(BeltaNo.PWConstants.PROJ_PROP_ID, k);
                                 char cSepralator = '\\'; // '\\' is the default path separator.
 
                                 StringBuilder searchedProjFullName = new StringBuilder(1024);
@@ -829,8 +830,8 @@ namespace DorveVia
                             char cSepralator = '\\'; // '\\' is the default path separator.
                             for (int i = 0; i <= tempVerifyorDelFiles - 1; i++)
                             {
-                                int tempsearchedDocID = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(1, i);
-                                string tempsearchedDocName = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, i);
+                                int tempsearchedDocID = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_ID, i);
+                                string tempsearchedDocName = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, i);
                                 StringBuilder basedirdocpath = new StringBuilder(1024);
                                 bool h = BeltaNo.PWWrappers.aaApi_GetDocumentNamePath2(TempTemplateID[0], tempsearchedDocID, false, cSepralator, basedirdocpath, 1024);
                                 string tempworkdocPath = basedirdocpath.ToString();
@@ -848,7 +849,7 @@ namespace DorveVia
                         {
                             for (int j = 0; j <= tempsubsubTemplatecount - 1; j++)
                             {
-                                int tempsearchedProjID = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetNumericProperty(tempsubsubTemplateBuffproj, 1, j);
+                                int tempsearchedProjID = BeltaNo.PWWrappers.aaApi_DmsDataBufferGetNumericProperty(tempsubsubTemplateBuffproj, BeltaNo.PWConstants.PROJ_PROP_ID, j);
                                 char cSepralator = '\\'; // '\\' is the default path separator.
                                 StringBuilder tempsaveName = new StringBuilder(1024);
                                 bool resultd = BeltaNo.PWWrappers.aaApi_GetProjectNamePath2(tempsearchedProjID, false, cSepralator, tempsaveName, 1024);
@@ -924,10 +925,10 @@ namespace DorveVia
                             for (int j = 0; j <= tempsubsubTemplatecountdoc - 1; j++)
                             {
                                 //***************Get the next project or document ************************
-                                int tempsearchedDocID = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(1, j);
-                                string tempsearchedDocTime = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(40, j); // the last update time of the document
-                                string tempSearchedDocName = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, j);
-                                int tempSearchDocSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(7, j);
+                                int tempsearchedDocID = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_ID, j);
+                                string tempsearchedDocTime = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_FILE_UPDATE_TIME, j); // the last update time of the document
+                                string tempSearchedDocName = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, j);
+                                int tempSearchDocSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_SIZE, j);
                                 char bSepralator = '\\'; // '\\' is the default path separator.
 
                                 StringBuilder tempold = new StringBuilder(1024);
@@ -958,10 +959,10 @@ namespace DorveVia
                             for (int k = 0; k <= tempsubsubTemplatecountproj - 1; k++)
                             {
                                 //project is found in buffer, create new add to list to keep loop moving
-                                int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(1, k);
+                                int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(BeltaNo.PWConstants.PROJ_PROP_ID, k);
                                 TempSearchID.Add(tempsubsubTemplateID);
-                                string holdersubupd = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(17, k);
-                                string holderppath = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(12, k);
+                                string holdersubupd = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_UPDATE_TIME, k);
+                                string holderppath = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_NAME, k);
 
                                 char cSepralator = '\\'; // '\\' is the default path separator.
                                 StringBuilder tempold = new StringBuilder(1024);
@@ -1204,10 +1205,10 @@ namespace DorveVia
                         for (int j = 0; j <= tempsubsubTemplatecountdoc - 1; j++)
                         {
                             //***************Get the next project or document ************************
-                            int tempsearchedDocID = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(1, j);
-                            string tempsearchedDocTime = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(40, j); // the last update time of the document
-                            string tempSearchedDocName = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, j);
-                            int tempSearchDocSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(7, j);
+                            int tempsearchedDocID = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_ID, j);
+                            string tempsearchedDocTime = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_FILE_UPDATE_TIME, j); // the last update time of the document
+                            string tempSearchedDocName = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, j);
+                            int tempSearchDocSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_SIZE, j);
                             char bSepralator = '\\'; // '\\' is the default path separator.
 
                             StringBuilder tempold = new StringBuilder(1024);
@@ -1238,10 +1239,10 @@ namespace DorveVia
                         for (int k = 0; k <= tempsubsubTemplatecountproj - 1; k++)
                         {
                             //project is found in buffer, create new add to list to keep loop moving
-                            int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(1, k);
+                            int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(BeltaNo.PWConstants.PROJ_PROP_ID, k);
                             TempSearchID.Add(tempsubsubTemplateID);
-                            string holdersubupd = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(17, k);
-                            string holderppath = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(12, k);
+                            string holdersubupd = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_UPDATE_TIME, k);
+                            string holderppath = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_NAME, k);
 
                             char cSepralator = '\\'; // '\\' is the default path separator.
                             StringBuilder tempold = new StringBuilder(1024);
@@ -1807,7 +1808,7 @@ namespace DorveVia
                                 {
                                     Globals.MyOverallGlobals.logFile.Add("Local Item(folder) Reverted-Added: " + tempSI.FullPath);
                                     BeltaNo.PWWrappers.aaApi_SelectProject(tempNewID);
-                                    string tempModDate = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(17, 0); //ensure its current modified date
+                                    string tempModDate = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_UPDATE_TIME, 0); //ensure its current modified date
                                     int tempindex = -1;
                                     tempindex = Globals.MyOverallGlobals.prevLocalData.FindIndex(z => z.FullPath == tempSI.FullPath);
                                     if (tempindex > -1)
@@ -1880,12 +1881,12 @@ namespace DorveVia
                                                 {
                                                     for (int y = 0; y <= tempfilesPW - 1; y++)
                                                     {
-                                                        string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, y);
+                                                        string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, y);
                                                         if (tempfileName.ToUpper() == tempfileholder.ToUpper())
                                                         {
                                                             futurefilefound = true;
-                                                            string tempfileModDate = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(40, y);
-                                                            int tempfileModSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(7, y);
+                                                            string tempfileModDate = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_FILE_UPDATE_TIME, y);
+                                                            int tempfileModSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_SIZE, y);
 
                                                             int tempindex = -1;
                                                             tempindex = Globals.MyOverallGlobals.prevLocalData.FindIndex(z => z.FullPath == tempSI.FullPath);
@@ -1984,12 +1985,12 @@ namespace DorveVia
                                                 {
                                                     for (int y = 0; y <= tempfilesPW - 1; y++)
                                                     {
-                                                        string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, y);
+                                                        string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, y);
                                                         if (tempfileName.ToUpper() == tempfileholder.ToUpper())
                                                         {
                                                             futurefilefound = true;
-                                                            string tempfileModDate = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(40, y);
-                                                            int tempfileModSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(7, y);
+                                                            string tempfileModDate = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_FILE_UPDATE_TIME, y);
+                                                            int tempfileModSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_SIZE, y);
                                                             int tempindex = -1;
                                                             tempindex = Globals.MyOverallGlobals.prevLocalData.FindIndex(z => z.FullPath == tempSI.FullPath);
                                                             if (tempindex > -1)
@@ -2220,7 +2221,7 @@ namespace DorveVia
                                     tempSI.PrevVersion = tempSI.CurVersion;
                                     Globals.MyOverallGlobals.prevFTPData.Add(tempSI);
                                     BeltaNo.PWWrappers.aaApi_SelectProject(tempNewID);
-                                    string tempModDate = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(17, 0);
+                                    string tempModDate = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_UPDATE_TIME, 0);
                                     int tempindex = -1;
                                     tempindex = Globals.MyOverallGlobals.prevLocalData.FindIndex(z => z.FullPath == tempFTPLocal);
                                     if (tempindex > -1)
@@ -2308,12 +2309,12 @@ namespace DorveVia
                                                 {
                                                     for (int y = 0; y <= tempfilesPW - 1; y++)
                                                     {
-                                                        string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, y);
+                                                        string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, y);
                                                         if (tempfileName.ToUpper() == tempfileholder.ToUpper())
                                                         {
                                                             futurefilefound = true;
-                                                            string tempfileModDate = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(40, y);
-                                                            int tempfileModSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(7, y);
+                                                            string tempfileModDate = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_FILE_UPDATE_TIME, y);
+                                                            int tempfileModSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_SIZE, y);
                                                             int tempindex = -1;
                                                             tempindex = Globals.MyOverallGlobals.prevLocalData.FindIndex(z => z.FullPath == tempFTPLocal);
                                                             if (tempindex > -1)
@@ -2428,12 +2429,12 @@ namespace DorveVia
                                             {
                                                 for (int y = 0; y <= tempfilesPW - 1; y++)
                                                 {
-                                                    string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, y);
+                                                    string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, y);
                                                     if (tempfileName.ToUpper() == tempfileholder.ToUpper())
                                                     {
                                                         futurefilefound = true;
-                                                        string tempfileModDate = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(40, y);
-                                                        int tempfileModSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(7, y);
+                                                        string tempfileModDate = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_FILE_UPDATE_TIME, y);
+                                                        int tempfileModSize = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_SIZE, y);
                                                         tempindex = -1;
                                                         tempindex = Globals.MyOverallGlobals.prevLocalData.FindIndex(z => z.FullPath == tempFTPLocal);
                                                         if (tempindex > -1)
@@ -2757,11 +2758,11 @@ namespace DorveVia
                         {
                             for (int i = 0; i <= tempfilesPW - 1; i++)
                             {
-                                string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, i);
+                                string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, i);
                                 if (tempfileholder.ToUpper() == tempfileName.ToUpper())
                                 {
-                                    int filetype = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(1, i);
-                                    temppwdelresult = BeltaNo.PWWrappers.aaApi_DeleteDocument(0, tempfolderIDPW, filetype);
+                                    int documentId = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_ID, i);
+                                    temppwdelresult = BeltaNo.PWWrappers.aaApi_DeleteDocument(0, tempfolderIDPW, documentId);
                                     break;
                                 }
                             }
@@ -2843,11 +2844,11 @@ namespace DorveVia
                         {
                             for (int i = 0; i <= tempfilesPW - 1; i++)
                             {
-                                string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(20, i);
+                                string tempfileholder = BeltaNo.PWWrappers.aaApi_GetDocumentStringProperty(BeltaNo.PWConstants.DOC_PROP_NAME, i);
                                 if (tempfileholder.ToUpper() == tempFileName.ToUpper())
                                 {
-                                    int filetype = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(1, i);
-                                    temppwresult = BeltaNo.PWWrappers.aaApi_DeleteDocument(0, tempfolderIDPW, filetype);
+                                    int documentId = BeltaNo.PWWrappers.aaApi_GetDocumentNumericProperty(BeltaNo.PWConstants.DOC_PROP_ID, i);
+                                    temppwresult = BeltaNo.PWWrappers.aaApi_DeleteDocument(0, tempfolderIDPW, documentId);
                                     break;
                                 }
                             }
