@@ -1225,7 +1225,7 @@ namespace CONNECT_Installer_PW
 
             #endregion
 
-            #region Registry Whitehall
+            #region Registry
 
             try
             {
@@ -1597,7 +1597,7 @@ namespace CONNECT_Installer_PW
             { }
 
 
-            #region Set Global Boards for paths
+            #region Set paths
             string notificationfilepath = @"C:\Program Files (x86)\OhioDOT\IxletecDOTCADDNotifications\";
             #endregion
 
