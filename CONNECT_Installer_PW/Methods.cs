@@ -70,7 +70,7 @@ namespace CONNECT_Installer_PW
                 var principal = new WindowsPrincipal(id);
                 return principal.IsInRole(WindowsBuiltInRole.Administrator);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -101,7 +101,7 @@ namespace CONNECT_Installer_PW
                     return true;
                 }                
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -207,7 +207,7 @@ namespace CONNECT_Installer_PW
                     ts.Kill();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Failed to stop running process of NorleLor_Notification, Install Canceled";
                 return MyOverallGlobals.strResults;
@@ -221,7 +221,7 @@ namespace CONNECT_Installer_PW
                     ts.Kill();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Failed to stop running process of SyncTool, Install Canceled";
                 return MyOverallGlobals.strResults;
@@ -280,7 +280,7 @@ namespace CONNECT_Installer_PW
                 else
                 { MyOverallGlobals.defaultWorkSetTemplatesDir = MyOverallGlobals.defaultWorkSetTemplatesDir + @"\"; }
             }
-            catch (Exception exc)
+            catch (Exception)
             {
                 MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Specified directory paths are not valid, Install Canceled";
                 return MyOverallGlobals.strResults;
@@ -1009,7 +1009,7 @@ namespace CONNECT_Installer_PW
                 shortcut.TargetPath = MyOverallGlobals.defaultInstallDir + @"DorveVia.exe";
                 shortcut.Save();
             }
-            catch (Exception exc)
+            catch (Exception)
             {
                 MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + @"Failed to add shortcut for Sync Tool to Start Menu, Install canceled";
                 CancelInstall();
@@ -1132,7 +1132,7 @@ namespace CONNECT_Installer_PW
                         MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Created SetUpInfo.txt";
                         MyOverallGlobals.createdMetaData = true;
                     }
-                    catch (Exception exc)
+                    catch (Exception)
                     {
                         MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Failed to Create SetUpInfo.txt file, Install canceled";
                         CancelInstall();
@@ -1433,7 +1433,7 @@ namespace CONNECT_Installer_PW
                                 }
                             }
                         }
-                        catch (Exception exc)
+                        catch (Exception)
                         { }
 
                         try
@@ -1557,7 +1557,7 @@ namespace CONNECT_Installer_PW
 
 
             }
-            catch (Exception exc)
+            catch (Exception)
             {
             }
 
@@ -2056,7 +2056,7 @@ namespace CONNECT_Installer_PW
                     Directory.Delete(MyOverallGlobals.defaultSyncDir, true);
                     MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Removed sync folder, " + MyOverallGlobals.defaultSyncDir;
                 }
-                catch (Exception exc)
+                catch (Exception)
                 {
                     MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Failed to removed sync folder, " + MyOverallGlobals.defaultSyncDir;
                 }
@@ -2214,7 +2214,7 @@ namespace CONNECT_Installer_PW
                         Directory.Delete(@"C:\Program Files (x86)\OhioDOT\IxletecDOTCADDNotifications\", true);
                         MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + @"Removed Notifications install Folder";
                     }
-                    catch (Exception exc)
+                    catch (Exception)
                     {
 
                     }
@@ -2224,7 +2224,7 @@ namespace CONNECT_Installer_PW
                         Directory.Delete(@"C:\ProgramData\NorleLor\IxletecDOTCADDNotifications\", true);
                         MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + @"Removed Notifications ProgramData Folder";
                     }
-                    catch (Exception exc)
+                    catch (Exception)
                     {
 
                     }
@@ -2239,7 +2239,7 @@ namespace CONNECT_Installer_PW
                         baseKey2.Close();
                         MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + @"Removed Notifications Program from startup";
                     }
-                    catch (Exception exc)
+                    catch (Exception)
                     {
 
                     }
@@ -2330,7 +2330,7 @@ namespace CONNECT_Installer_PW
 
                             regkeyKeyFontStuff.Close();
                         }
-                        catch (Exception exc)
+                        catch (Exception)
                         {
 
                         }
@@ -2418,7 +2418,7 @@ namespace CONNECT_Installer_PW
                             regkeyKeyFontStuff.Close();
 
                         }
-                        catch (Exception exc)
+                        catch (Exception)
                         {
 
                         }
@@ -2471,7 +2471,7 @@ namespace CONNECT_Installer_PW
                     MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Extracted " + embedName;
                 }
             }
-            catch (Exception exc)
+            catch (Exception)
             {
                 MyOverallGlobals.strResults = MyOverallGlobals.strResults + "\n" + "Failed to Extract " + embedName + ", Install canceled";
                 return false;
@@ -2546,7 +2546,7 @@ namespace CONNECT_Installer_PW
                 dInfo.SetAccessControl(dSecurity);
                 return true;
             }
-            catch (Exception exc)
+            catch (Exception)
             {
                 return false;
             }
@@ -2566,7 +2566,6 @@ namespace CONNECT_Installer_PW
                     #region delete existing block
                     bool istempsuccess = false;
                     IntPtr delcsbBuffer = PWWrappers.workspace_selectConfBlocksByLevel(PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_PREDEFINED);
-                    bool isWSCSBdeleted = true;
                     int itemCount1 = PWWrappers.workspace_getItemCountInDataBuffer(delcsbBuffer);
                     if (itemCount1 > 0)
                     {
@@ -2932,7 +2931,6 @@ namespace CONNECT_Installer_PW
                 bool istempsuccess = false;
                 int delblockID = 0;
                 IntPtr delcsbBuffer = PWWrappers.workspace_selectConfBlocksByLevel(PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_WORKSPACE);
-                bool isWSCSBdeleted = true;
                 int itemCount1 = PWWrappers.workspace_getItemCountInDataBuffer(delcsbBuffer);
                 if (itemCount1 > 0)
                 {
@@ -3200,7 +3198,7 @@ namespace CONNECT_Installer_PW
                                             System.IO.File.Delete(outFileName.ToString());
 
                                         }
-                                        catch (Exception ex)
+                                        catch (Exception)
                                         { }
                                         try
                                         {
@@ -3410,7 +3408,7 @@ namespace CONNECT_Installer_PW
                             }
                         }
                     }
-                    catch (Exception exc)
+                    catch (Exception)
                     { }
 
                     int newFuid = 0;
@@ -3576,7 +3574,7 @@ namespace CONNECT_Installer_PW
 
                 return temppwFolderID;
             }
-            catch (Exception exc)
+            catch (Exception)
             {
                 return -1;
             }

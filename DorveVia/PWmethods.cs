@@ -16,7 +16,7 @@ namespace DorveVia
                 {
                     Globals.MyOverallGlobals.isPWInitialized = BeltaNo.PWWrappers.aaApi_Initialize(0);
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
             }
 
             // login to the selected datasource
@@ -284,7 +284,7 @@ namespace DorveVia
                 Globals.MyOverallGlobals.AvailableVersions.Add(new Version() { DisplayVersion = "Most_Current", VersionNum = 0.00 });
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -378,7 +378,7 @@ namespace DorveVia
                 }
                 else { return -1; }
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 return -1;
             }
@@ -418,7 +418,7 @@ namespace DorveVia
                 }
                 else { return false; }
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 return false;
             }
@@ -476,7 +476,7 @@ namespace DorveVia
                             System.IO.File.Copy(tempLocalTempDir + "FTPSyncMetaData.txt", (Globals.MyOverallGlobals.defaultSyncDir + "FTPSyncMetaData.txt"), true);
                             System.IO.File.Delete(tempLocalTempDir + "FTPSyncMetaData.txt");
                         }
-                        catch (Exception e)
+                        catch (Exception)
                         {
                             Globals.MyOverallGlobals.logFile.Add("***Failed to save Initial FTP MetaData file, Process aborted -- " + DateTime.Now.ToString("MM\\/dd\\/yyyy h\\:mm tt"));
                             return false;
@@ -535,7 +535,7 @@ namespace DorveVia
                             System.IO.Directory.Delete(tempLocalTempDir, true);
                             System.IO.File.Delete(tempLocalTempDir + @"Standards" + strVersion + ".zip");
                         }
-                        catch (Exception e) { }
+                        catch (Exception) { }
                     }
                     return true;
                 }
@@ -549,7 +549,7 @@ namespace DorveVia
                         System.IO.Directory.Delete(tempLocalTempDir, true);
                         System.IO.File.Delete(tempLocalTempDir + @"Standards" + strVersion + ".zip");
                     }
-                    catch (Exception e2) { }
+                    catch (Exception) { }
                     return false;
                 }
             }
@@ -626,7 +626,6 @@ namespace DorveVia
                                             {
                                                 //create work space
                                                 IntPtr temps = BeltaNo.PWWrappers.workspace_selectConfBlocksByLevel(BeltaNo.PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_WORKSPACE);
-                                                bool connectfound = true;
                                                 int tempHolder2 = BeltaNo.PWWrappers.workspace_getItemCountInDataBuffer(temps);
                                                 if (tempHolder2 > 0)
                                                 {
@@ -877,7 +876,7 @@ namespace DorveVia
 
                     return true;
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
 
                     return false;
@@ -962,7 +961,6 @@ namespace DorveVia
                                 int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(BeltaNo.PWConstants.PROJ_PROP_ID, k);
                                 TempSearchID.Add(tempsubsubTemplateID);
                                 string holdersubupd = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_UPDATE_TIME, k);
-                                string holderppath = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_NAME, k);
 
                                 char cSepralator = '\\'; // '\\' is the default path separator.
                                 StringBuilder tempold = new StringBuilder(1024);
@@ -1008,7 +1006,7 @@ namespace DorveVia
                                 Version tempversionfound = Globals.MyOverallGlobals.AvailableVersions.Find(z => z.DisplayVersion == curLineSplit[4]);
                                 tempfoundit.PrevVersion = tempversionfound;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                             }
                             if (tempfoundit.PrevVersion == null) { tempfoundit.PrevVersion = new Version(); }
@@ -1019,7 +1017,7 @@ namespace DorveVia
                                 tw.WriteLine(Foundit.FullPath + "~" + Foundit.PrevDate + "~" + Foundit.ItemType + "~" + Foundit.PrevSize + "~" + Foundit.PrevVersion.DisplayVersion);
                         return true;
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         return false;
                     }
@@ -1029,7 +1027,7 @@ namespace DorveVia
                     return false;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -1042,7 +1040,7 @@ namespace DorveVia
                 System.IO.File.Copy(Globals.MyOverallGlobals.WorkSpaceDir + @"Standards\FTPSyncMetaData.txt", (Globals.MyOverallGlobals.defaultSyncDir + "FTPSyncMetaData.txt"), true);
                 System.IO.File.Delete(Globals.MyOverallGlobals.WorkSpaceDir + @"Standards\FTPSyncMetaData.txt");
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -1126,7 +1124,7 @@ namespace DorveVia
                 }
                 return true;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -1165,7 +1163,7 @@ namespace DorveVia
                     Globals.MyOverallGlobals.prevFTPData.Add(tempnewlocal);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -1242,7 +1240,6 @@ namespace DorveVia
                             int tempsubsubTemplateID = BeltaNo.PWWrappers.aaApi_GetProjectNumericProperty(BeltaNo.PWConstants.PROJ_PROP_ID, k);
                             TempSearchID.Add(tempsubsubTemplateID);
                             string holdersubupd = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_UPDATE_TIME, k);
-                            string holderppath = BeltaNo.PWWrappers.aaApi_GetProjectStringProperty(BeltaNo.PWConstants.PROJ_PROP_NAME, k);
 
                             char cSepralator = '\\'; // '\\' is the default path separator.
                             StringBuilder tempold = new StringBuilder(1024);
@@ -1318,7 +1315,7 @@ namespace DorveVia
                     Globals.MyOverallGlobals.prevLocalData.Add(tempnewlocal);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -1332,7 +1329,7 @@ namespace DorveVia
                 string[] rowandcol = System.IO.File.ReadAllLines(Globals.MyOverallGlobals.defaultSyncDir + "SyncLog.txt");
                 Globals.MyOverallGlobals.logFile = new List<string>(rowandcol);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -1396,7 +1393,7 @@ namespace DorveVia
                 }
                 return true;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -1461,7 +1458,7 @@ namespace DorveVia
                 }
                 return true;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -1601,13 +1598,13 @@ namespace DorveVia
                             {
                                 System.IO.File.Delete(Globals.MyOverallGlobals.defaultSyncDir + @"SetUpInfo.txt");
                             }
-                            catch (Exception e) { }
+                            catch (Exception) { }
                             try
                             {
                                 System.IO.File.WriteAllLines(Globals.MyOverallGlobals.defaultSyncDir + @"SetUpInfo.txt", linesnew, Encoding.UTF8);
                                 Globals.MyOverallGlobals.savedORDVersion = Globals.MyOverallGlobals.ORDVersion;
                             }
-                            catch (Exception e) { }
+                            catch (Exception) { }
                             Globals.MyOverallGlobals.workerResult = "Finished Initial Download";
                             return true;
                         }
@@ -2601,13 +2598,13 @@ namespace DorveVia
                 {
                     System.IO.File.Delete(Globals.MyOverallGlobals.defaultSyncDir + @"SetUpInfo.txt");
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
                 try
                 {
                     System.IO.File.WriteAllLines(Globals.MyOverallGlobals.defaultSyncDir + @"SetUpInfo.txt", linesnew, Encoding.UTF8);
                     Globals.MyOverallGlobals.savedORDVersion = Globals.MyOverallGlobals.ORDVersion;
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
 
                 string[] linesnew2 = new string[1];
                 linesnew2[0] = getLastUpdateID();
@@ -2615,12 +2612,12 @@ namespace DorveVia
                 {
                     System.IO.File.Delete(Globals.MyOverallGlobals.defaultSyncDir + @"lastUpdate.txt");
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
                 try
                 {
                     System.IO.File.WriteAllLines(Globals.MyOverallGlobals.defaultSyncDir + @"lastUpdate.txt", linesnew2, Encoding.UTF8);
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
 
                 if (failedSomething)
                 {
@@ -2678,7 +2675,7 @@ namespace DorveVia
                     deletedStandardsFolder = BeltaNo.PWWrappers.aaApi_DeleteProject(temproot, 0, temp, temp, ref deolc);
                 }
             }
-            catch (Exception e) { }
+            catch (Exception) { }
             if (!deletedStandardsFolder)
             {
                 Globals.MyOverallGlobals.logFile.Add("Some folders/files are in use and could not be deleted from the standards folder");
@@ -2772,7 +2769,7 @@ namespace DorveVia
                         { return true; }
                         return false;
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         return false;
                     }
@@ -2793,7 +2790,7 @@ namespace DorveVia
                         { return true; }
                         return false;
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         return false;
                     }
@@ -2870,7 +2867,7 @@ namespace DorveVia
                     catch { }
                     return false;
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     try
                     {

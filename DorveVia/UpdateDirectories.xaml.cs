@@ -141,7 +141,7 @@ namespace DorveVia
             {
                 System.IO.File.Delete(Globals.MyOverallGlobals.defaultSyncDir + "SetUpInfo.txt");
             }
-            catch (Exception e1)
+            catch (Exception)
             {
 
             }
@@ -151,7 +151,7 @@ namespace DorveVia
                 System.IO.File.WriteAllLines(Globals.MyOverallGlobals.defaultSyncDir + "SetUpInfo.txt", lines, Encoding.UTF8);
                 Globals.MyOverallGlobals.logFile.Add("Updated SetUpInfo.txt with new WorkSpaceDir/WorkAreaDir");
             }
-            catch (System.Exception evt)
+            catch (System.Exception)
             {
                 Globals.MyOverallGlobals.logFile.Add("Failed to Update SetUpInfo.txt with new WorSpaceDir/WorkAreaDir, Update to WorkSpaceDir/WorkSetDir Aborted!");
                 Globals.MyOverallGlobals.logFile.Add("***Failed to Update Directories!");
@@ -207,7 +207,7 @@ namespace DorveVia
                             System.IO.File.Delete(Globals.MyOverallGlobals.defaultSyncDir + "SetUpInfo.txt");
 
                         }
-                        catch (System.Exception e1)
+                        catch (System.Exception)
                         {
                         
                         }
@@ -238,7 +238,7 @@ namespace DorveVia
                 }
 
             }
-            catch (System.Exception exat)
+            catch (System.Exception)
             {
 
                 Globals.MyOverallGlobals.logFile.Add("Failed to Update FileSyncMetaData for new WorkSpaceDir, Update to WorkSpaceDir/WorkAreaDir Aborted!");
@@ -248,7 +248,7 @@ namespace DorveVia
                     System.IO.File.Delete(Globals.MyOverallGlobals.defaultSyncDir + "SetUpInfo.txt");
 
                 }
-                catch (System.Exception e1)
+                catch (System.Exception)
                 {
 
                 }
