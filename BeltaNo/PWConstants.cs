@@ -97,7 +97,7 @@ namespace BeltaNo
         public const uint AADMSFOAF_ALL_WFL_STATES = 0x00000020;
         public const uint AADMSFOAF_IGNORE_OBJACCE = 0x00010000;
 
-        // new buffour index
+        // new buffer index
         public const int AADMSBUFFER_ACCE = 0;
         public const int AADMSBUFFER_USERLIST = 1;
         public const int AADMSBUFFER_APPLICATION = 2;

@@ -40,7 +40,7 @@ namespace BeltaNo
         public static extern int aaApi_SelectProjectDlg(IntPtr hWndParent, StringBuilder lpctstrTitle, Int32 lProjectId);
 
         [DllImport("dmscli.dll", CharSet = CharSet.Unicode)]
-        public static extern bool aaApi_GetProjectNamePath2(Int32 lPropertyId, bool bUseDesc, char tchSeparator, StringBuilder lptstrBuffer, Int32 lbufferLen);
+        public static extern bool aaApi_GetProjectNamePath2(Int32 lProjectId, bool bUseDesc, char tchSeparator, StringBuilder lptstrBuffer, Int32 lbufferLen);
 
         [DllImport("dmscli.dll")]
         public static extern IntPtr aaApi_GetActiveDatasource();
@@ -100,8 +100,7 @@ namespace BeltaNo
 		private static extern IntPtr unsafe_aaApi_GetDocumentStringProperty(Int32 iPropertyId, Int32 lIndex);
 		public static String aaApi_GetDocumentStringProperty(Int32 iPropertyId, Int32 lIndex)
 		{
-			IntPtr ptr = unsafe_aaApi_GetDocumentStringProperty(iPropertyId, lIndex);
-			return Marshal.PtrToStringUni(ptr);
+			return Marshal.PtrToStringUni(unsafe_aaApi_GetDocumentStringProperty(iPropertyId, lIndex));
 		}
 		
 		[DllImport("dmawin.dll", CharSet = CharSet.Unicode)]

@@ -2666,13 +2666,13 @@ namespace DorveVia
             }
             try
             {
-                int deolc = 0;
+                int deletedCount = 0;
                 IntPtr temp;
                 temp = new IntPtr();
                 int temproot = BeltaNo.PWWrappers.aaApi_GetProjectIdByNamePath(tempLocalWorkdir + @"Standards");
                 if (temproot > 0)
                 {
-                    deletedStandardsFolder = BeltaNo.PWWrappers.aaApi_DeleteProject(temproot, 0, temp, temp, ref deolc);
+                    deletedStandardsFolder = BeltaNo.PWWrappers.aaApi_DeleteProject(temproot, 0, temp, temp, ref deletedCount);
                 }
             }
             catch (Exception) { }

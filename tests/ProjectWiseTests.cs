@@ -14,7 +14,7 @@ namespace NorleLor.Tests
     /// <summary>Jobs that run through ProjectWise, on its stand-in. Its state lasts for the test run, so each test uses folders of its own.</summary>
     public class ProjectWiseTests : Sandbox
     {
-        private static int Folder(string path)
+        private static int FolderId(string path)
         {
             return PWWrappers.aaApi_GetProjectIdByNamePath(path);
         }
@@ -91,9 +91,9 @@ namespace NorleLor.Tests
             Assert.Equal(1, PWWrappers.workspace_getItemCountInDataBuffer(links));
             Assert.Equal((int)PWConstants.eWorkspaceAssocObjectType_t.WORKSPACEOBJECTTYPE_DATASOURCE, PWWrappers.workspace_getDataBufferNumericProperty(links, PWConstants.WPDMSASSOCPROP_OBJTYPE, 0));
 
-            Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(Folder(@"CADDNew\CONNECT_Config\WorkSpaces")));
+            Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(FolderId(@"CADDNew\CONNECT_Config\WorkSpaces")));
             Assert.Equal(G.defaultWorkSpaceName + ".cfg", PWWrappers.aaApi_GetDocumentStringProperty((int)PWConstants.DataSetStringPropertyID.DOCUMENTFILE_NAME, 0));
-            Assert.Equal(Folder("CADDNewTemplates"), PWWrappers.aaApi_GetNumericSetting((int)PWConstants.GlobalSettingRequestType.GLOBALSET_WORKSETFOLDER));
+            Assert.Equal(FolderId("CADDNewTemplates"), PWWrappers.aaApi_GetNumericSetting((int)PWConstants.GlobalSettingRequestType.GLOBALSET_WORKSETFOLDER));
         }
 
         [Fact]
@@ -145,7 +145,7 @@ namespace NorleLor.Tests
             Assert.Equal("2024.1", recorded[standards + files[0]][4]);
             Assert.Equal("2024.2", recorded[standards + files[1]][4]);
 
-            int template = Folder(@"CADDInitTemplates\000000_SOLRIMEX_TEMPLATE");
+            int template = FolderId(@"CADDInitTemplates\000000_SOLRIMEX_TEMPLATE");
             Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(template));
             Assert.Equal("seed.dgn", PWWrappers.aaApi_GetDocumentStringProperty((int)PWConstants.DataSetStringPropertyID.DOCUMENTFILE_NAME, 0));
             IntPtr links = PWWrappers.workspace_selectDmsAssocObjectLinkingConfBlock(BlockId(PWConstants.eWorkspaceLevelType_t.WORKSPACELEVEL_WORKSPACE, "NorleLorCEv1.0"));
@@ -165,9 +165,9 @@ namespace NorleLor.Tests
 
             Assert.EndsWith("Program Successfully Installed!", Installer.install());
 
-            Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(Folder(@"CADDOld\Existing")));
+            Assert.Equal(1, PWWrappers.aaApi_SelectDocumentsByProjectId(FolderId(@"CADDOld\Existing")));
             Assert.Equal(G.defaultWorkSpaceName + ".cfg", PWWrappers.aaApi_GetDocumentStringProperty((int)PWConstants.DataSetStringPropertyID.DOCUMENTFILE_NAME, 0));
-            Assert.Equal(-1, Folder("pw:"));
+            Assert.Equal(-1, FolderId("pw:"));
         }
 
         [Fact]
@@ -215,8 +215,8 @@ namespace NorleLor.Tests
 
             int id = DorveVia.Methods.createMissingPWFolder(@"Missing\Level1\Level2", true);
 
-            Assert.True(Folder(@"Missing\Level1") > top);
-            Assert.Equal(Folder(@"Missing\Level1\Level2"), id);
+            Assert.True(FolderId(@"Missing\Level1") > top);
+            Assert.Equal(FolderId(@"Missing\Level1\Level2"), id);
             var path = new StringBuilder(1024);
             Assert.True(PWWrappers.aaApi_GetProjectNamePath2(id, false, '\\', path, 1024));
             Assert.Equal(@"Missing\Level1\Level2", path.ToString());
@@ -236,8 +236,8 @@ namespace NorleLor.Tests
 
             Assert.Equal("Successfully Reset Standards", DorveVia.Methods.resetstandards());
 
-            Assert.Equal(-1, Folder(@"Reset\SOLRIMEX\Standards"));
-            Assert.True(Folder(@"Reset\SOLRIMEX") > 0);
+            Assert.Equal(-1, FolderId(@"Reset\SOLRIMEX\Standards"));
+            Assert.True(FolderId(@"Reset\SOLRIMEX") > 0);
             Assert.Equal("", File.ReadAllText(S.defaultSyncDir + "FTPSyncMetaData.txt"));
             Assert.Equal("", File.ReadAllText(S.defaultSyncDir + "FileSyncMetaData.txt"));
         }
