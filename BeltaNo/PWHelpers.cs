@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Windows;
-using System.Windows.Forms;
 using System.Text;
 
 namespace BeltaNo

@@ -12,7 +12,6 @@ using System.Security.Principal;
 using System.Text;
 using System.Windows;
 using System.Windows.Media;
-using CONNECT_Installer_PW;
 using System.Diagnostics;
 using BeltaNo;
 

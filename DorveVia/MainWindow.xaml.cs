@@ -12,7 +12,6 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using BeltaNo;
 using WinSCP;
-using DorveVia;
 
 
 #endregion
